@@ -7,7 +7,7 @@ namespace App.Module
     public partial class ExceptionReleaseDialog : Window
     {
         /// <summary>
-        /// Both constructors only load the XAML-defined window; the exception goes unread.
+        /// The window shows the exception it is given: its message as the title, the whole of it as the text.
         /// </summary>
         public ExceptionReleaseDialog()
         {
@@ -17,6 +17,7 @@ namespace App.Module
         public ExceptionReleaseDialog(Exception e)
         {
             InitializeComponent();
+            DataContext = e;
         }
     }
 }

@@ -59,7 +59,7 @@ namespace NavTreeView.Model
         public int Status
         {
             get { return status; }
-            set { }
+            set { status = value; }
         }
         public Type PageType
         {

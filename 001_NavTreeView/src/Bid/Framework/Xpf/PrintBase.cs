@@ -15,6 +15,11 @@ namespace Bid.Framework.Xpf
     /// </summary>
     public class PrintBase : BidWindowBase
     {
+        public PrintBase()
+        {
+            Resources.MergedDictionaries.Add(new Bid.Framework.Xpf.Grid.Service.PrintTemplates());
+        }
+
         /// <summary>
         /// 创建打印输出连接
         /// </summary>

@@ -1,0 +1,11 @@
+namespace NavTreeView.Model
+{
+    /// <summary>
+    /// Values of NavTreeItem.Status. A disabled node cannot be chosen.
+    /// </summary>
+    public static class Status
+    {
+        public const int Disable = 0;
+        public const int Normal = 1;
+    }
+}
