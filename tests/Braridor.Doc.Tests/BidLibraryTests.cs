@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Braridor.Doc.Tests
 {
+	[Collection("CertificateKey")]
 	public class BidLibraryTests
 	{
 		[Fact]
@@ -76,9 +77,9 @@ namespace Braridor.Doc.Tests
 			File.WriteAllBytes(pfx, Convert.FromBase64String(TestPfx));
 			UsbKey.KeyFile = pfx;
 			UsbKey.Password = "test123";
-			var result = Helper.Create(Issuer.CFCA);
+			var result = Bid.Library.CA.Helper.Create(Issuer.CFCA);
 			Assert.True(result.CompletedSuccessfully);
-			result = Helper.Create(Issuer.CFCA, result.Content.GetSubject());
+			result = Bid.Library.CA.Helper.Create(Issuer.CFCA, result.Content.GetSubject());
 			Assert.True(result.CompletedSuccessfully);
 			return result.Content;
 		}
@@ -113,7 +114,7 @@ namespace Braridor.Doc.Tests
 		}
 
 		// Self-signed test certificate "CN=Test Bidder, O=Test" with its RSA key, made once with openssl; password test123.
-		private const string TestPfx =
+		internal const string TestPfx =
 			"MIIJcQIBAzCCCTcGCSqGSIb3DQEHAaCCCSgEggkkMIIJIDCCA98GCSqGSIb3DQEHBqCCA9AwggPMAgEAMIIDxQYJKoZIhvcNAQcB" +
 			"MBwGCiqGSIb3DQEMAQMwDgQINwg9ZkCK/nYCAggAgIIDmI+x1Xw7c4uSdhFDR4DlKSY6NYlY7NzhEwqlHDHnCKvzyBntqCY0NtR1" +
 			"iTzSt6xu5OjwWjV0U0CvbSFUDHb2Q5SoZf0QuHYlrkd0ZL4E2EFi0KRmbwSxVVXignrUs/3j+jeCn+fJwOrV6lPUzA7gFY7LvruD" +
