@@ -131,6 +131,34 @@ namespace Braridor.Doc.Tests
 			Assert.False(BidLetterReader.Read(tender).CompletedSuccessfully);
 		}
 
+		/// <summary>
+		/// data.xml 中投标函组 /TENDERER_DOCUMENT/T_D_FJS_BIDLETTER 及其内容
+		/// </summary>
+		private static string Letter(string fields)
+		{
+			return "<body><group dbidentify=\"TENDERER_DOCUMENT\"><group dbidentify=\"T_D_FJS_BIDLETTER\">" + fields + "</group></group></body>";
+		}
+
+		private static string Field(string id, string value)
+		{
+			return "<field dbidentify=\"" + id + "\">" + value + "</field>";
+		}
+
+		[Fact]
+		public void EvalDataHelper_GetPathInerTextByGroupsAndField()
+		{
+			var doc = new System.Xml.XmlDocument();
+			doc.LoadXml(Letter("<group dbidentify=\"QUOTE\">" + Field("01", "1000.50") + "</group>" + Field("DURATION", "90日历天")));
+			const string letter = "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/";
+			Assert.Equal("1000.50", EvalDataHelper.GetPathInerText(doc, letter + "QUOTE/01"));
+			Assert.Equal("90日历天", EvalDataHelper.GetPathInerText(doc, letter + "DURATION"));
+			// 没有的报价类别、按字段找的组（QUOTE）、空路径都为空串
+			Assert.Equal(string.Empty, EvalDataHelper.GetPathInerText(doc, letter + "QUOTE/02"));
+			Assert.Equal(string.Empty, EvalDataHelper.GetPathInerText(doc, letter + "QUOTE"));
+			Assert.Equal(string.Empty, EvalDataHelper.GetPathInerText(doc, ""));
+			Assert.NotNull(EvalDataHelper.SelectDataNode(doc, letter, false));
+		}
+
 		[Fact]
 		public void DocumentHelper_ChaptersBillsAndLetter()
 		{
@@ -140,8 +168,8 @@ namespace Braridor.Doc.Tests
 				ProjectName = "某道路工程",
 				Chapters = new List<TendereeDocumentChapterInfo> { new TendereeDocumentChapterInfo { UniqueId = chapterId, ChapterName = "一标段", HasTbf = true, BqPath = "bills/1.cjz" } }
 			};
-			string data = "<TENDERER_DOCUMENT><T_D_FJS_BIDLETTER><TENDERERNAME>某建设公司</TENDERERNAME><CHAPTERNAME>一标段</CHAPTERNAME>"
-				+ "<QUOTE>1000.50</QUOTE><QUOTECAPITAL>壹仟元伍角</QUOTECAPITAL><DURATION>90日历天</DURATION></T_D_FJS_BIDLETTER></TENDERER_DOCUMENT>";
+			string data = Letter(Field("TENDERERNAME", "某建设公司") + Field("CHAPTERNAME", "一标段")
+				+ "<group dbidentify=\"QUOTE\">" + Field("01", "1000.50") + "</group>" + Field("QUOTECAPITAL", "壹仟元伍角") + Field("DURATION", "90日历天"));
 			var path = Package(new Dictionary<string, string>
 			{
 				{ "bidtype", "tb" }, { "bqtype", "Cjz" }, { "projectInfo.xml", SerializeHelper.SaveXmlFromObj(option) },
@@ -170,7 +198,7 @@ namespace Braridor.Doc.Tests
 			Assert.Equal("90日历天", info.Period);
 			Assert.Equal("一标段", DocumentHelper.GetTendererFileBaseInfo(path).ChapterName);
 
-			var invalid = Package(new Dictionary<string, string> { { "data.xml", "<TENDERER_DOCUMENT />" } });
+			var invalid = Package(new Dictionary<string, string> { { "data.xml", "<body><field dbidentify=\"TENDERER_DOCUMENT\" /></body>" } });
 			Assert.Null(ReadPackageData.GetLocalTenderValue(invalid));
 			Assert.Null(ReadPackageData.GetLocalTenderValue(Package(new Dictionary<string, string> { { "data.xml", "not xml" } })));
 		}
@@ -210,7 +238,7 @@ namespace Braridor.Doc.Tests
 			UsbKey.Password = "test123";
 			string subject = Bid.Library.CA.Helper.Create(Issuer.CFCA).Content.GetSubject();
 
-			var data = "<TENDERER_DOCUMENT><T_D_FJS_BIDLETTER><PROJECTNAME>某道路工程</PROJECTNAME><CHAPTERNAME>一标段</CHAPTERNAME></T_D_FJS_BIDLETTER></TENDERER_DOCUMENT>";
+			var data = Letter(Field("PROJECTNAME", "某道路工程") + Field("CHAPTERNAME", "一标段"));
 			var package = Package(new Dictionary<string, string> { { "bidtype", "tb" }, { "data.xml", data } });
 			string encrypted = NewPath(".p7s"), decrypted = NewPath(), decrypted2 = NewPath();
 			string key = EncryptHelper.CreateDesPassword();

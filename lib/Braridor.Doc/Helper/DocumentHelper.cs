@@ -22,7 +22,7 @@ namespace Braridor.Doc.Helper
     /// projectInfo.xml    标段及招标清单（FileOperate.Model）；TendererBillFile.xml 投标清单；
     /// Fixed_Unit_Price.xml 固定单价；bqtype 清单格式（BqType 名称，没有时有 BraridorTBBills.tbf/.xml 为 Tbf）；
     /// openlisttype       开标一览表显示方式 "01".."07"；sealedbid 为 "true" 时为暗标项目；
-    /// data.xml           文档数据，投标函在 /TENDERER_DOCUMENT/T_D_FJS_BIDLETTER。
+    /// data.xml           文档数据（按 dbidentify 嵌套的 group/field），投标函在组 /TENDERER_DOCUMENT/T_D_FJS_BIDLETTER。
     /// </summary>
     public static class DocumentHelper
     {

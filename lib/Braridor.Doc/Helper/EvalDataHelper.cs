@@ -1,7 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using System.Xml.XPath;
 using Bid.BqFileExt.Model;
 using Braridor.Doc.Model;
 
@@ -10,22 +10,29 @@ namespace Braridor.Doc.Helper
     public static class EvalDataHelper
     {
         /// <summary>
-        /// 节点的文本；路径为空、不是节点路径（如以数字为名的 "QUOTE/01"）或没有节点时为空串
+        /// 节点的文本；路径为空或没有节点时为空串。路径见 SelectDataNode
         /// </summary>
         public static string GetPathInerText(XmlDocument doc, string xpath)
         {
-            if (string.IsNullOrEmpty(xpath))
-                return string.Empty;
-            XmlNode node;
-            try
-            {
-                node = doc.SelectSingleNode(xpath);
-            }
-            catch (XPathException)
-            {
-                return string.Empty;
-            }
+            XmlNode node = SelectDataNode(doc, xpath, true);
             return node == null ? string.Empty : node.InnerText;
+        }
+
+        /// <summary>
+        /// data.xml 中逻辑路径（如 /TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/QUOTE/01）所指的节点：
+        /// 从根元素起，前面各段为 dbidentify 相同的 group，最后一段为 field（isField 为 false 时也是 group）。
+        /// 路径为空或没有节点时为 null
+        /// </summary>
+        public static XmlNode SelectDataNode(XmlDocument doc, string path, bool isField)
+        {
+            string[] parts = (path ?? string.Empty).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            XmlNode node = parts.Length == 0 ? null : doc.DocumentElement;
+            for (int i = 0; i < parts.Length && node != null; i++)
+            {
+                string kind = i < parts.Length - 1 || !isField ? "group" : "field";
+                node = node.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.Name == kind && e.GetAttribute("dbidentify") == parts[i]);
+            }
+            return node;
         }
 
         /// <summary>

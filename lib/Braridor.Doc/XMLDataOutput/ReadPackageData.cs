@@ -1,11 +1,12 @@
 using System;
 using System.Xml;
 using Braridor.Doc.FileOperate;
+using Braridor.Doc.Helper;
 
 namespace XMLDataOutput
 {
     /// <summary>
-    /// 从文件包的 data.xml 读取投标函（/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER 下各字段）
+    /// 从文件包的 data.xml 读取投标函（/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER 组下各字段，路径见 EvalDataHelper.SelectDataNode）
     /// </summary>
     public class ReadPackageData
     {
@@ -31,34 +32,34 @@ namespace XMLDataOutput
                     return null;
                 }
             }
-            XmlNode letter = doc.SelectSingleNode(LetterPath);
-            if (letter == null)
+            if (EvalDataHelper.SelectDataNode(doc, LetterPath, false) == null)
                 return null;
 
             var info = new MainInfo
             {
-                TendererName = Text(letter, "TENDERERNAME"),
-                ProjectName = Text(letter, "PROJECTNAME"),
-                ChapterName = Text(letter, "CHAPTERNAME"),
-                TendereeName = Text(letter, "TENDEREENAME"),
-                TheLegalRepresentative = Text(letter, "LEGALREPRESENTATIVE"),
-                Address = Text(letter, "ADDRESS"),
-                PostCode = Text(letter, "POSTCODE"),
-                Telephone = Text(letter, "TELEPHONE"),
-                Fax = Text(letter, "FAX"),
-                WebSite = Text(letter, "WEBSITE"),
-                AmountZh = Text(letter, "QUOTECAPITAL"),
-                DepositAmount = Text(letter, "DEPOSIT"),
-                DepositAmountZh = Text(letter, "DEPOSITCAPITAL"),
-                Period = Text(letter, "DURATION"),
-                TargetQuality = Text(letter, "QUALITY"),
-                Remark = Text(letter, "REMARK")
+                TendererName = Text(doc, "TENDERERNAME"),
+                ProjectName = Text(doc, "PROJECTNAME"),
+                ChapterName = Text(doc, "CHAPTERNAME"),
+                TendereeName = Text(doc, "TENDEREENAME"),
+                TheLegalRepresentative = Text(doc, "LEGALREPRESENTATIVE"),
+                Address = Text(doc, "ADDRESS"),
+                PostCode = Text(doc, "POSTCODE"),
+                Telephone = Text(doc, "TELEPHONE"),
+                Fax = Text(doc, "FAX"),
+                WebSite = Text(doc, "WEBSITE"),
+                AmountZh = Text(doc, "QUOTECAPITAL/01") ?? Text(doc, "QUOTECAPITAL"),
+                DepositAmount = Text(doc, "DEPOSIT"),
+                DepositAmountZh = Text(doc, "DEPOSITCAPITAL"),
+                Period = Text(doc, "DURATION"),
+                TargetQuality = Text(doc, "QUALITY"),
+                Remark = Text(doc, "REMARK")
             };
             decimal amount;
-            if (decimal.TryParse(Text(letter, "QUOTE"), out amount))
+            // 报价可按报价类别存（QUOTE/01），也可是一个 QUOTE 字段
+            if (decimal.TryParse(Text(doc, "QUOTE/01") ?? Text(doc, "QUOTE"), out amount))
                 info.Amount = amount;
             DateTime date;
-            if (DateTime.TryParse(Text(letter, "CREATEDATE"), out date))
+            if (DateTime.TryParse(Text(doc, "CREATEDATE"), out date))
                 info.CreateDate = date;
             if (info.ProjectName == null)
             {
@@ -70,14 +71,12 @@ namespace XMLDataOutput
         }
 
         /// <summary>
-        /// 子节点的文本，没有或为空时为 null
+        /// 投标函下字段的文本，没有或为空时为 null
         /// </summary>
-        private static string Text(XmlNode letter, string path)
+        private static string Text(XmlDocument doc, string path)
         {
-            XmlNode node = letter.SelectSingleNode(path);
-            if (node == null || string.IsNullOrWhiteSpace(node.InnerText))
-                return null;
-            return node.InnerText.Trim();
+            string text = EvalDataHelper.GetPathInerText(doc, LetterPath + "/" + path);
+            return string.IsNullOrWhiteSpace(text) ? null : text.Trim();
         }
     }
 }
