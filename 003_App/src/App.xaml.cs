@@ -17,6 +17,8 @@ namespace App
             base.OnStartup(e);
             AppDomain.CurrentDomain.SetData("AppEntryOptions", e.Args);
             InstallDataFile("SystemFile.xml");
+            MainWindow = new LauncherWindow(new Braridor.Doc.Editor.MainEntry());
+            MainWindow.Show();
         }
 
         /// <summary>

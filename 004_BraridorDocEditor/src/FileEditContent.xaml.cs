@@ -12,8 +12,8 @@ namespace Braridor.Doc.Editor
     /// </summary>
     public partial class FileEditContent
     {
-        public event btnClickedHandler NewFileClicked;
-        public event btnClickedHandler OpenFileClicked;
+        public event Controls.CommonFileContent.btnClickedHandler NewFileClicked;
+        public event Controls.CommonFileContent.btnClickedHandler OpenFileClicked;
         public Action<string> OpenPakcage;
         public FileEditContent()
         {

@@ -167,10 +167,10 @@ namespace Braridor.Doc.Editor
 
                 // The rule is stored in application properties before the null check, so a null
                 // result also clears any earlier rule.
-                App.Current.Properties["rules"] = locks;
+                Application.Current.Properties["rules"] = locks;
                 if (locks == null)
                 {
-                    App.Current.Properties["rules"] = null;
+                    Application.Current.Properties["rules"] = null;
                     return false;
                 }
             }
@@ -192,7 +192,7 @@ namespace Braridor.Doc.Editor
                 Braridor.Doc.DataImport.DataAccess dataAccess = new Braridor.Doc.DataImport.DataAccess(SN);
 
                 XmlDocument xml = dataAccess.ReadDataXml();
-                App.Current.Properties["DataXml"] = xml;
+                Application.Current.Properties["DataXml"] = xml;
                 // The data XML is stored even when it is empty. Callers must check the return
                 // value and not only the property.
                 if (xml.InnerXml == "")
@@ -413,7 +413,7 @@ namespace Braridor.Doc.Editor
 
                 EnvelopeType envType = DocumentHelper.GetEnvType(filePath);
                 // A technical envelope holds no bid price, so the price view is hidden.
-                if (envType == EnvelopeType.Technical)
+                if (envType == EnvelopeType.FirstEnvelope)
                     this.btnShowBillTB.Visibility = Visibility.Collapsed;
             }
 
@@ -449,7 +449,7 @@ namespace Braridor.Doc.Editor
             // are changed only after a successful extraction. Failures are rethrown.
             this.mc.RunAsync(worker, o =>
             {
-                if (o.Status == AsyncWorkerStatus.RanToCompletion)
+                if (o.Status == AsyncWorkerStatus.Completed)
                 {
                     if (!string.IsNullOrWhiteSpace(filePath))
                     {
@@ -491,7 +491,7 @@ namespace Braridor.Doc.Editor
                             }
                             // The hidden-evaluation PDF exists only in sealed-bid technical
                             // envelopes.
-                            if (DocumentHelper.IsSealedBid(filePath) && DocumentHelper.GetEnvType(filePath) == EnvelopeType.Technical)
+                            if (DocumentHelper.IsSealedBid(filePath) && DocumentHelper.GetEnvType(filePath) == EnvelopeType.FirstEnvelope)
                             {
                                 btnShowHiddenEval.Visibility = Visibility.Visible;
                             }
@@ -501,7 +501,7 @@ namespace Braridor.Doc.Editor
                             }
 
                             EnvelopeType envType = DocumentHelper.GetEnvType(filePath);
-                            if (envType == EnvelopeType.Technical)
+                            if (envType == EnvelopeType.FirstEnvelope)
                             {
                                 this.btnShowBillTB.Visibility = Visibility.Collapsed;
                                 this.btnExportTB.Visibility = Visibility.Collapsed;
@@ -829,7 +829,7 @@ namespace Braridor.Doc.Editor
                 this.mc.RunAsync(worker, o =>
                {
                    this.mc.LoadingAdornerContent.ResetLoadingText();
-                   if (o.Status == AsyncWorkerStatus.RanToCompletion)
+                   if (o.Status == AsyncWorkerStatus.Completed)
                    {
                        AppClient.ShowMsg(Window.GetWindow(this), "导出成功");
                    }
@@ -1105,7 +1105,7 @@ namespace Braridor.Doc.Editor
             this.mc.RunAsync(worker, o =>
             {
                 this.mc.LoadingAdornerContent.ResetLoadingText();
-                if (o.Status == AsyncWorkerStatus.RanToCompletion)
+                if (o.Status == AsyncWorkerStatus.Completed)
                 {
                     var rs = AppClient.ShowMsg(Window.GetWindow(this), "导出成功，是否查看?", "提示", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                     if (rs == MessageBoxResult.Yes)

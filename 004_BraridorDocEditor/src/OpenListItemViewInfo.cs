@@ -89,7 +89,7 @@ namespace Braridor.Doc.Editor
         /// This builds a new record on each call from the current values, carrying every field the
         /// constructor reads.
         /// </summary>
-        public Model.开标一览表明细 GetData()
+        public 开标一览表明细 GetData()
         {
             开标一览表明细 data = new 开标一览表明细
             {
@@ -115,7 +115,7 @@ namespace Braridor.Doc.Editor
                 string sc = "";
                 switch (type)
                 {
-                    case OpenListFieldDataType.百分比:
+                    case OpenListFieldDataType.费率:
                         if (!string.IsNullOrEmpty(Content))
                         {
                             // "p2" multiplies by 100, so a stored "0.125" shows as "12.50 %" (the
@@ -126,7 +126,7 @@ namespace Braridor.Doc.Editor
                     case OpenListFieldDataType.文本:
                         sc = Content;
                         break;
-                    case OpenListFieldDataType.小数:
+                    case OpenListFieldDataType.金额:
                         if (!string.IsNullOrEmpty(Content))
                         {
                             // "f2" rounds to two places, so "3.14159" shows as "3.14".

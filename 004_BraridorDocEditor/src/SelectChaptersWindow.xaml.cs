@@ -1,6 +1,7 @@
 using Bid.Controls.Xpf;
 using Braridor.Doc.FileOperate;
 using Braridor.Doc.BidDocument.Controls;
+using PackageSaver = Braridor.Doc.BidDocument.Controls.PackageSaver;
 using System;
 using System.Collections.Generic;
 using System.Linq;

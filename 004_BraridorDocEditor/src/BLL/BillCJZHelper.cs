@@ -31,7 +31,7 @@ namespace Braridor.Doc.Editor.BLL
             {
                 BqType bqType = DocumentHelper.GetPackageBqType(packetPath);
                 string fileEx = ".CJZ";
-                if (bqType == BqType.宜宾平台清单)
+                if (bqType == BqType.Pdf)
                 {
                     fileEx = ".PDF";
                 }
@@ -97,7 +97,7 @@ namespace Braridor.Doc.Editor.BLL
             Window parent = Window.GetWindow(mc);
             BqType bqType= DocumentHelper.GetPackageBqType(packetPath);
             string fileEx = ".CJZ";
-            if (bqType == BqType.宜宾平台清单)
+            if (bqType == BqType.Pdf)
             {
                 fileEx = ".PDF";
             }
@@ -149,7 +149,7 @@ namespace Braridor.Doc.Editor.BLL
         {
             try
             {
-                if (bqType==BqType.四川平台清单)
+                if (bqType==BqType.Cjz)
                 {
                     if (string.Compare(Path.GetExtension(bqFilePath), ".CJZ", true) != 0)
                         throw new Exception("文件格式不正确。");

@@ -139,14 +139,14 @@ namespace Braridor.Doc.Editor.BLL
         /// <returns></returns>
         private static ICertificateAgency CreateICertificateAgency()
         {
-            var result = Helper.Create(Issuer.CFCA);
+            var result = Bid.Library.CA.Helper.Create(Issuer.CFCA);
             if (!result.CompletedSuccessfully)
             {
                 return null;
             }
 
             string agencySubject = result.Content.GetSubject();
-            result = Helper.Create(Issuer.CFCA, agencySubject);
+            result = Bid.Library.CA.Helper.Create(Issuer.CFCA, agencySubject);
 
             if (!result.CompletedSuccessfully)
             {

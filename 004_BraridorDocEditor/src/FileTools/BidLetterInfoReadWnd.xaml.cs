@@ -67,7 +67,7 @@ namespace Braridor.Doc.Editor.FileTools
             // the worker's exception message is shown.
             mc.RunAsync(asyncWorker, (o) =>
             {
-                if (o.Status == AsyncWorkerStatus.Success)
+                if (o.Status == AsyncWorkerStatus.Completed)
                 {
                     ReadLetter(tempFile);
                 }
@@ -95,7 +95,7 @@ namespace Braridor.Doc.Editor.FileTools
             };
             mc.RunAsync(asyncWorker, (o) =>
             {
-                if (o.Status == AsyncWorkerStatus.Success)
+                if (o.Status == AsyncWorkerStatus.Completed)
                 {
                     // A read can finish without throwing yet report failure through its result, so
                     // both levels carry their own message.

@@ -40,16 +40,16 @@ namespace Braridor.Doc.Editor.FileTools
                     _envelope = DocumentHelper.GetEnvType(_tempFile);
                 }
 
-                // OptionPrice shows the non-price fields and hides the price; ReportPrice does the
+                // FirstEnvelope shows the non-price fields and hides the price; SecondEnvelope does the
                 // opposite. Other envelope types keep the XAML visibility.
-                if (_envelope == EnvelopeType.OptionPrice)
+                if (_envelope == EnvelopeType.FirstEnvelope)
                 {
                     lcPrice.Visibility = Visibility.Collapsed;
                     lcDuration.Visibility = Visibility.Visible;
                     lcManager.Visibility = Visibility.Visible;
                     lcQualityTarget.Visibility = Visibility.Visible;
                 }
-                if (_envelope == EnvelopeType.ReportPrice)
+                if (_envelope == EnvelopeType.SecondEnvelope)
                 {
                     lcPrice.Visibility = Visibility.Visible;
                     lcDuration.Visibility = Visibility.Collapsed;

@@ -285,7 +285,7 @@ namespace Braridor.Doc.Editor.FileTools
             }
 
             //投标文件最大200M
-            FileInfo fileInfo = new FileInfo(packagePath);
+            System.IO.FileInfo fileInfo = new System.IO.FileInfo(packagePath);
             // 200 * 1024 * 1024 = 209,715,200 bytes.
             if (fileInfo.Length > 200 * 1024 * 1024)
             {
@@ -510,7 +510,7 @@ namespace Braridor.Doc.Editor.FileTools
                             catch (Exception E)
                             {
                                 // The failure is passed on so the completion callback sees a
-                                // status other than RanToCompletion. The finally block clears the
+                                // status other than Completed. The finally block clears the
                                 // temp folder on both success and failure.
                                 throw E;
                             }
@@ -528,7 +528,7 @@ namespace Braridor.Doc.Editor.FileTools
                     {
                         // This runs after the worker finishes. Success closes the dialog; anything
                         // else restores the cover and buttons and shows the error.
-                        if (o.Status == AsyncWorkerStatus.RanToCompletion)
+                        if (o.Status == AsyncWorkerStatus.Completed)
                         {
                             DialogResult = true;
                         }

@@ -365,7 +365,7 @@ namespace Braridor.Doc.Editor.FileTools
                     btExit.IsEnabled = true;
 
                     mc.LoadingAdornerContent.ResetLoadingText();
-                    if (o.Status == AsyncWorkerStatus.Success)
+                    if (o.Status == AsyncWorkerStatus.Completed)
                     {
                         FrameworkElement pageTemplate = this;
                         // Walks the logical parents up to the hosting window and records the

@@ -73,7 +73,7 @@ namespace Braridor.Doc.Editor.FileTools
                 // The callback reports success, or the worker's exception message on failure.
                 mc.RunAsync(async, (o) =>
                 {
-                    if (o.Status == AsyncWorkerStatus.Success)
+                    if (o.Status == AsyncWorkerStatus.Completed)
                         AppClient.ShowMsg(this, "签名文件成功");
                     else
                         AppClient.ShowMsg(this, "签名文件失败:" + o.Exception.Message);

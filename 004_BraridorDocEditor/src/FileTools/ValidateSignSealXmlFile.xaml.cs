@@ -1,9 +1,4 @@
 using Bid.Library.CFCA;
-using Bid.Library.CmsLogHelp;
-using Bid.Library.Const;
-using Bid.Library.LclConst;
-using Bid.Library.Model;
-using Bid.Library.ModelLocal;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,11 +1,5 @@
 using Bid.Library.CFCA;
-using Bid.Library.DaoDll;
 using Bid.Library.Encrypt;
-using Bid.Library.Files;
-using Bid.Library.Model;
-using Bid.Library.SignWord;
-using Bid.Library.Timestamp;
-using Bid.Library.XmlHelper;
 using System;
 
 namespace Braridor.Doc.Editor.Tools

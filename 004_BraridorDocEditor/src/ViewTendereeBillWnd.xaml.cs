@@ -2,44 +2,12 @@
 
 namespace Braridor.Doc.Editor {
     
-    
     /// <summary>
     /// ViewTendereeBillWnd
     /// </summary>
-    public class ViewTendereeBillWnd : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
+    public partial class ViewTendereeBillWnd : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
         
-        
-        #line 38 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-        internal Bid.Controls.Xpf.BidModuleControl mc;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 69 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-        internal System.Windows.Controls.ListView mainList;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 142 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-        internal System.Windows.Controls.Button btnView;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 155 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-        internal System.Windows.Controls.StackPanel loopProcessbar;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
-
         private string _packetPath = "";
-
 
         public ViewTendereeBillWnd(string packetPath)
         {
@@ -85,7 +53,7 @@ namespace Braridor.Doc.Editor {
                 var d =  new  Microsoft.Win32.SaveFileDialog();
                 var bqType = Braridor.Doc.Helper.DocumentHelper.GetPackageBqType(_packetPath);
                 string ext = ".CJZ";
-                if (bqType == Braridor.Doc.Helper.BqType.pdf)
+                if (bqType == Braridor.Doc.Helper.BqType.Pdf)
                 {
                     ext = ".PDF";
                 }
@@ -117,8 +85,6 @@ namespace Braridor.Doc.Editor {
                         bw.RunWorkerAsync();
                     }
 
-                   
-
                 }
                 
             }
@@ -139,69 +105,6 @@ namespace Braridor.Doc.Editor {
             {
                 Braridor.Doc.Editor.BLL.BillCJZHelper.ShowZBBill(_packetPath, chap.BqPath, this.mc);
             }
-        }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Braridor.Doc.Editor;component/viewtendereebillwnd.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            
-            #line 4 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-            ((ViewTendereeBillWnd)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.DragWindow);
-            
-            #line default
-            #line hidden
-            return;
-            case 2:
-            this.mc = ((Bid.Controls.Xpf.BidModuleControl)(target));
-            return;
-            case 3:
-            this.mainList = ((System.Windows.Controls.ListView)(target));
-            return;
-            case 4:
-            this.btnView = ((System.Windows.Controls.Button)(target));
-            
-            #line 142 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-            this.btnView.Click += new System.Windows.RoutedEventHandler(this.btnView_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 5:
-            
-            #line 144 "..\..\..\ViewTendereeBill\ViewTendereeBillWnd.xaml"
-            ((System.Windows.Controls.Button)(target)).Click += new System.Windows.RoutedEventHandler(this.linkExport_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 6:
-            this.loopProcessbar = ((System.Windows.Controls.StackPanel)(target));
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

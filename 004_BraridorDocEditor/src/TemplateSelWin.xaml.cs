@@ -5,105 +5,11 @@ using System.IO;
 
 namespace Braridor.Doc.Editor {
     
-    
     /// <summary>
     /// TemplateSelWin
     /// </summary>
-    public class TemplateSelWin : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
+    public partial class TemplateSelWin : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
         
-        
-        #line 36 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.TabControl tabControl;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 40 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Label label2;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 41 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.TextBox labelSourceFile;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 42 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button button3;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 44 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Label label4;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 45 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.TextBox labelDestFile;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 46 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button button4;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 48 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button button1;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 49 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button button2;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 130 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.TextBox txtTbidPath;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 131 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button btnSelect;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 133 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button btnOK;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 134 "..\..\..\Templates\TemplateSelWin.xaml"
-        internal System.Windows.Controls.Button btnCancel;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
-
         /// <summary>
         /// 源文件
         /// </summary>
@@ -138,7 +44,7 @@ namespace Braridor.Doc.Editor {
                     }
 
                     var bqType = Braridor.Doc.Helper.DocumentHelper.GetPackageBqType(sourefile);
-                    if (bqType == Braridor.Doc.Helper.BqType.tbf)
+                    if (bqType == Braridor.Doc.Helper.BqType.Tbf)
                     {
                         Bid.Framework.Xpf.AppClient.ShowMsg("该招标文中的清单格式为TBF，请重新下载新的招标文件。");
                         return;
@@ -150,7 +56,6 @@ namespace Braridor.Doc.Editor {
                     Bid.Framework.Xpf.AppClient.ShowMsg("打开招标文件错误:" + ex.Message);
                     return;
                 }
-
 
                 labelSourceFile.Text = sourefile;
                 ZbFilePath = sourefile;
@@ -303,116 +208,6 @@ namespace Braridor.Doc.Editor {
             {
                 txtTbidPath.Text = sourefile;
             }
-        }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Braridor.Doc.Editor;component/templateselwin.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\..\Templates\TemplateSelWin.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.tabControl = ((System.Windows.Controls.TabControl)(target));
-            return;
-            case 2:
-            this.label2 = ((System.Windows.Controls.Label)(target));
-            return;
-            case 3:
-            this.labelSourceFile = ((System.Windows.Controls.TextBox)(target));
-            return;
-            case 4:
-            this.button3 = ((System.Windows.Controls.Button)(target));
-            
-            #line 42 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.button3.Click += new System.Windows.RoutedEventHandler(this.button3_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 5:
-            this.label4 = ((System.Windows.Controls.Label)(target));
-            return;
-            case 6:
-            this.labelDestFile = ((System.Windows.Controls.TextBox)(target));
-            return;
-            case 7:
-            this.button4 = ((System.Windows.Controls.Button)(target));
-            
-            #line 46 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.button4.Click += new System.Windows.RoutedEventHandler(this.button4_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 8:
-            this.button1 = ((System.Windows.Controls.Button)(target));
-            
-            #line 48 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.button1.Click += new System.Windows.RoutedEventHandler(this.button1_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 9:
-            this.button2 = ((System.Windows.Controls.Button)(target));
-            
-            #line 49 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.button2.Click += new System.Windows.RoutedEventHandler(this.button2_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 10:
-            this.txtTbidPath = ((System.Windows.Controls.TextBox)(target));
-            return;
-            case 11:
-            this.btnSelect = ((System.Windows.Controls.Button)(target));
-            
-            #line 131 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.btnSelect.Click += new System.Windows.RoutedEventHandler(this.btnSelect_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 12:
-            this.btnOK = ((System.Windows.Controls.Button)(target));
-            
-            #line 133 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.btnOK.Click += new System.Windows.RoutedEventHandler(this.btnOK_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 13:
-            this.btnCancel = ((System.Windows.Controls.Button)(target));
-            
-            #line 135 "..\..\..\Templates\TemplateSelWin.xaml"
-            this.btnCancel.Click += new System.Windows.RoutedEventHandler(this.button2_Click);
-            
-            #line default
-            #line hidden
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Bid.Framework.Xpf;
+using Braridor.Doc.Editor.BLL.Helper;
+using Braridor.Doc.Editor.Controls;
+using Braridor.Doc.Helper;
+using Braridor.Doc.Model;
+
+namespace Braridor.Doc.Editor
+{
+    /// <summary>
+    /// 招标/投标数据文件编辑视图的共同部分：读写包内的招标项目数据和开标一览表
+    /// </summary>
+    public abstract class PackageFileContent : UserControl
+    {
+        public event CommonFileContent.btnClickedHandler NewFileClicked;
+        public event CommonFileContent.btnClickedHandler OpenFileClicked;
+
+        /// <summary>
+        /// 请宿主打开另一个文件
+        /// </summary>
+        public Action<string> OpenPackage;
+
+        protected string PackagePath { get; private set; }
+        protected 招标项目 Data { get; private set; }
+
+        /// <summary>
+        /// 开标一览表的显示行
+        /// </summary>
+        protected List<OpenListItemViewInfo> OpenListItems { get; private set; }
+
+        protected PakcageDataType DataType { get; private set; }
+
+        /// <summary>
+        /// 本视图编辑的开标一览表（招标工程或投标工程的）
+        /// </summary>
+        protected abstract List<开标一览表明细> OpenList { get; }
+
+        /// <summary>
+        /// 显示开标一览表的列表
+        /// </summary>
+        protected abstract ListView OpenListView { get; }
+
+        public void OpenFile(string packagePath)
+        {
+            Data = TenderProjectHelper.Load(packagePath);
+            DataType = DocumentHelper.GetPakcageDataType(packagePath);
+            PackagePath = packagePath;
+            OpenListItems = OpenList.OrderBy(item => item.序号).Select(item => new OpenListItemViewInfo(item)).ToList();
+            OpenListView.ItemsSource = OpenListItems;
+            OnOpened();
+        }
+
+        protected abstract void OnOpened();
+
+        /// <summary>
+        /// 写回视图中的修改
+        /// </summary>
+        protected virtual void CollectData()
+        {
+            OpenList.Clear();
+            OpenList.AddRange(OpenListItems.Select(item => item.GetData()));
+        }
+
+        protected void Save(string packagePath)
+        {
+            CollectData();
+            TenderProjectHelper.Save(packagePath, Data);
+        }
+
+        protected void EditOpenListItem()
+        {
+            var item = OpenListView.SelectedItem as OpenListItemViewInfo;
+            if (item == null)
+            {
+                AppClient.ShowMsg(Window.GetWindow(this), "请选择一个开标一览表项！");
+                return;
+            }
+            var wnd = new OpenListDataEditWnd(item, DataType) { Owner = Window.GetWindow(this) };
+            wnd.ShowDialog();
+            OpenListView.Items.Refresh();
+        }
+
+        protected void NewFile_Click(object sender, RoutedEventArgs e)
+        {
+            if (NewFileClicked != null)
+                NewFileClicked();
+        }
+
+        protected void FileOpen_Click(object sender, RoutedEventArgs e)
+        {
+            if (OpenFileClicked != null)
+                OpenFileClicked();
+        }
+
+        protected void Save_Click(object sender, RoutedEventArgs e)
+        {
+            Save(PackagePath);
+            AppClient.ShowMsg(Window.GetWindow(this), "保存成功！");
+        }
+
+        /// <summary>
+        /// 另存为新文件后打开它
+        /// </summary>
+        protected void SaveAs_Click(object sender, RoutedEventArgs e)
+        {
+            var ext = Path.GetExtension(PackagePath);
+            var target = BLL.FileDialogHelper.SaveFileFromDialog($"文件 (*{ext})|*{ext}", "另存为", null);
+            if (string.IsNullOrWhiteSpace(target))
+                return;
+            File.Copy(PackagePath, target, true);
+            Save(target);
+            if (OpenPackage != null)
+                OpenPackage(target);
+        }
+
+        protected void Edit_Click(object sender, RoutedEventArgs e)
+        {
+            EditOpenListItem();
+        }
+
+        protected void BaseInfo_Click(object sender, RoutedEventArgs e)
+        {
+            CollectData();
+            new FileBaseInfoViewWnd(Data) { Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+    }
+}

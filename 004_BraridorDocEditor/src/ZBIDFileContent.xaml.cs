@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Bid.Framework.Xpf;
+using Braridor.Doc.Model;
+
+namespace Braridor.Doc.Editor
+{
+    /// <summary>
+    /// 招标数据文件编辑：开标一览表和评标办法
+    /// </summary>
+    public partial class ZBIDFileContent : PackageFileContent
+    {
+        private EvalMethodContent evalMethodContent;
+
+        public ZBIDFileContent()
+        {
+            InitializeComponent();
+        }
+
+        protected override List<开标一览表明细> OpenList
+        {
+            get { return Data.招标工程.开标一览表.一信封; }
+        }
+
+        protected override ListView OpenListView
+        {
+            get { return lsvOpenList; }
+        }
+
+        protected override void OnOpened()
+        {
+            // 固定的多轮报价、报价评审行排在最后
+            int endIndex = (Data.是否启用多轮报价 ? 1 : 0) + (Data.是否启用报价评审 ? 1 : 0);
+            evalMethodContent = new EvalMethodContent(endIndex);
+            tabEvalMethod.Content = evalMethodContent;
+            evalMethodContent.OpenFile(Data);
+        }
+
+        protected override void CollectData()
+        {
+            base.CollectData();
+            evalMethodContent.SaveData();
+        }
+
+        private void Add_Click(object sender, RoutedEventArgs e)
+        {
+            var wnd = new OpenListDataEditWnd(null, DataType) { Owner = Window.GetWindow(this) };
+            if (wnd.ShowDialog() == true)
+            {
+                wnd.Data.Index = OpenListItems.Count == 0 ? 1 : OpenListItems.Max(item => item.Index) + 1;
+                OpenListItems.Add(wnd.Data);
+                lsvOpenList.Items.Refresh();
+            }
+        }
+
+        private void Delete_Click(object sender, RoutedEventArgs e)
+        {
+            var item = lsvOpenList.SelectedItem as OpenListItemViewInfo;
+            if (item == null)
+            {
+                AppClient.ShowMsg(Window.GetWindow(this), "请选择一个开标一览表项！");
+                return;
+            }
+            OpenListItems.Remove(item);
+            lsvOpenList.Items.Refresh();
+        }
+    }
+}
