@@ -272,9 +272,9 @@ namespace Braridor.Doc.Editor
                 zipFileHelp1.SaveStreamtoZipFile("template.xml", template);
                 zipFileHelp1.SaveStreamtoZipFile("release", rel);
             }
-            main.Dispose();
-            mainall.Dispose();
-            template.Dispose();
+            main?.Dispose();
+            mainall?.Dispose();
+            template?.Dispose();
         }
 
         /// <summary>

@@ -417,6 +417,9 @@ namespace Braridor.Doc.Editor
                     this.btnShowBillTB.Visibility = Visibility.Collapsed;
             }
 
+            // Buttons of a PDF package viewed before do not apply to a .bid.
+            this.ToolBaseInfoButton.Visibility = Visibility.Collapsed;
+            this.btnShowHiddenEval.Visibility = Visibility.Collapsed;
             BorderViewduan.Tag = null;
             BidFileViewOpen(filePath);
 
@@ -459,6 +462,7 @@ namespace Braridor.Doc.Editor
                         this.btnFileExport.Visibility = Visibility.Visible;
 
                         this.ToolBaseInfoButton.Visibility = Visibility.Collapsed;
+                        this.btnShowHiddenEval.Visibility = Visibility.Collapsed;
                         if (packageType == EnumFileType.SealTeddererFile)
                         {
                             this.btnShowBillTB.Visibility = Visibility.Collapsed;
@@ -512,6 +516,7 @@ namespace Braridor.Doc.Editor
                         this.ZTBidFileViewOpen(tempPdfFile);
                         this.lblPath.Text = filePath;
                         filesPath = filePath;
+                        fileViewPath = filePath;
                     }
                 }
                 else
@@ -1048,6 +1053,9 @@ namespace Braridor.Doc.Editor
                 return;
             }
             string fileExtension = System.IO.Path.GetExtension(filesPath);
+            // A common (mode 1) file holds its document as the tenderer PDF, as a .tbid does.
+            if (DocumentHelper.GetFileCreateMode(filesPath) == 1)
+                fileExtension = ".tbid";
             string savePath = FileDialogHelper.SaveFileFromDialog("pdf文档 (*.pdf)|*.pdf", "", null);
             if (!string.IsNullOrWhiteSpace(savePath))
             {
@@ -1293,17 +1301,16 @@ namespace Braridor.Doc.Editor
             // package, so the editor never sees the unrepaired template.
             if (!RepairTemplateHelper.Check(path))
                 RepairTemplateHelper.Repair(path);
-            currentPath = path;
             BqType bqType = DocumentHelper.GetPackageBqType(path);
-            // currentPath is already set at this point. A TBF package is rejected after that
-            // assignment, so the path stays current even though nothing is opened.
+            // A rejected package (TBF bill or non-template) leaves currentPath on the file
+            // still shown in the editor.
             if (bqType == BqType.Tbf)
             {
                 AppClient.ShowMsg(Window.GetWindow(this), "该投标文件中的清单格式为TBF，请使用新的招标文件重新编制！", "提示", MessageBoxButton.OK);
                 return;
             }
 
-            using (ZipFileHelper zipHelper = new ZipFileHelper(currentPath))
+            using (ZipFileHelper zipHelper = new ZipFileHelper(path))
             {
                 // Non-template packages are not processed further here. The method returns before
                 // the editor is shown or the file is added to the recent list.
@@ -1311,6 +1318,7 @@ namespace Braridor.Doc.Editor
                 {
                     return;
                 }
+                currentPath = path;
                 string tenderFileVer = zipHelper.ExtractTxtFileToString("tenderfilever");
                 if (tenderFileVer != null)
                 {
@@ -1345,6 +1353,9 @@ namespace Braridor.Doc.Editor
 
             GridBills.Children.Clear();
 
+            // A common file opened before leaves its panel shown in place of the editor.
+            gdBid.Visibility = Visibility.Visible;
+            gdCommonFile.Visibility = Visibility.Collapsed;
             this.Jsubiao.Visibility = Visibility.Visible;
 
             bidEditor.Visibility = Visibility.Visible;
@@ -2770,7 +2781,7 @@ namespace Braridor.Doc.Editor
             string fileExtension = Path.GetExtension(this.FilesPath);
             // Only .bid seals are removed here. For .zbid and .tbid the PDF control's
             // delete-signature handler updates the package, so nothing is done here.
-            if (fileExtension == ".bid")
+            if (string.Compare(fileExtension, ".bid", true) == 0)
             {
                 SignFiles fileOperate = new SignFiles();
                 ReturnValues returnValues = fileOperate.DeleteSeal(this.FilesPath, "");

@@ -223,7 +223,7 @@ namespace Braridor.Doc.Editor
                     _data.Content = (txtPercentContent.Value / 100).ToString();
                 if ((bool)rbtnDatetime.IsChecked)
                     if (txtDate.EditValue != null)
-                        _data.Content = (txtDate.EditValue as DateTime?).Value.ToString("yyyy-MM-dd HH:mm:ss");
+                        _data.Content = Convert.ToDateTime(txtDate.EditValue).ToString("yyyy-MM-dd HH:mm:ss");
             }
             this.DialogResult = true;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -13,7 +12,7 @@ using Braridor.Doc.Model;
 namespace Braridor.Doc.Editor
 {
     /// <summary>
-    /// 招标/投标数据文件编辑视图的共同部分：读写包内的招标项目数据和开标一览表
+    /// 招标/投标数据文件编辑视图的共同部分：显示包内的招标项目数据，编辑开标一览表
     /// </summary>
     public abstract class PackageFileContent : UserControl
     {
@@ -25,7 +24,6 @@ namespace Braridor.Doc.Editor
         /// </summary>
         public Action<string> OpenPackage;
 
-        protected string PackagePath { get; private set; }
         protected 招标项目 Data { get; private set; }
 
         /// <summary>
@@ -49,28 +47,12 @@ namespace Braridor.Doc.Editor
         {
             Data = TenderProjectHelper.Load(packagePath);
             DataType = DocumentHelper.GetPakcageDataType(packagePath);
-            PackagePath = packagePath;
             OpenListItems = OpenList.OrderBy(item => item.序号).Select(item => new OpenListItemViewInfo(item)).ToList();
             OpenListView.ItemsSource = OpenListItems;
             OnOpened();
         }
 
         protected abstract void OnOpened();
-
-        /// <summary>
-        /// 写回视图中的修改
-        /// </summary>
-        protected virtual void CollectData()
-        {
-            OpenList.Clear();
-            OpenList.AddRange(OpenListItems.Select(item => item.GetData()));
-        }
-
-        protected void Save(string packagePath)
-        {
-            CollectData();
-            TenderProjectHelper.Save(packagePath, Data);
-        }
 
         protected void EditOpenListItem()
         {
@@ -97,36 +79,9 @@ namespace Braridor.Doc.Editor
                 OpenFileClicked();
         }
 
-        protected void Save_Click(object sender, RoutedEventArgs e)
-        {
-            Save(PackagePath);
-            AppClient.ShowMsg(Window.GetWindow(this), "保存成功！");
-        }
-
-        /// <summary>
-        /// 另存为新文件后打开它
-        /// </summary>
-        protected void SaveAs_Click(object sender, RoutedEventArgs e)
-        {
-            var ext = Path.GetExtension(PackagePath);
-            var target = BLL.FileDialogHelper.SaveFileFromDialog($"文件 (*{ext})|*{ext}", "另存为", null);
-            if (string.IsNullOrWhiteSpace(target))
-                return;
-            File.Copy(PackagePath, target, true);
-            Save(target);
-            if (OpenPackage != null)
-                OpenPackage(target);
-        }
-
         protected void Edit_Click(object sender, RoutedEventArgs e)
         {
             EditOpenListItem();
-        }
-
-        protected void BaseInfo_Click(object sender, RoutedEventArgs e)
-        {
-            CollectData();
-            new FileBaseInfoViewWnd(Data) { Owner = Window.GetWindow(this) }.ShowDialog();
         }
     }
 }

@@ -38,12 +38,6 @@ namespace Braridor.Doc.Editor
             evalMethodContent.OpenFile(Data);
         }
 
-        protected override void CollectData()
-        {
-            base.CollectData();
-            evalMethodContent.SaveData();
-        }
-
         private void Add_Click(object sender, RoutedEventArgs e)
         {
             var wnd = new OpenListDataEditWnd(null, DataType) { Owner = Window.GetWindow(this) };

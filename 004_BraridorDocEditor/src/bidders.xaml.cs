@@ -26,7 +26,6 @@ namespace Braridor.Doc.Editor
             XpsDocument helpv = new XpsDocument(helpfile, System.IO.FileAccess.Read, CompressionOption.NotCompressed);
             FixedDocumentSequence doc = helpv.GetFixedDocumentSequence();
             documentViewer1.Document = doc;
-            helpv.Close();
         }
 
         /// <summary>

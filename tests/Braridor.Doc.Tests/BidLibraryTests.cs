@@ -71,7 +71,7 @@ namespace Braridor.Doc.Tests
 			Assert.Equal(decimal.Parse(amount), RMBChangeHelper.Format(text));
 		}
 
-		private static ICertificateAgency CreateAgency()
+		internal static ICertificateAgency CreateAgency()
 		{
 			string pfx = Path.Combine(Path.GetTempPath(), "bidlibrary-test.pfx");
 			File.WriteAllBytes(pfx, Convert.FromBase64String(TestPfx));

@@ -19,12 +19,12 @@ namespace Braridor.Doc.Tests
 	[Collection("CertificateKey")]
 	public class BraridorDocPackageTests
 	{
-		private static string NewPath(string ext = ".bid")
+		internal static string NewPath(string ext = ".bid")
 		{
 			return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ext);
 		}
 
-		private static string Package(Dictionary<string, string> entries)
+		internal static string Package(Dictionary<string, string> entries)
 		{
 			string path = NewPath();
 			using (var zip = new ZipFileHelper(path))

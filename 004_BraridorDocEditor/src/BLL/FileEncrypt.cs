@@ -40,10 +40,10 @@ namespace Braridor.Doc.Editor.BLL
                     //删除临时文件
                     if (File.Exists(tempPath))
                         File.Delete(tempPath);
-                    if (File.Exists(tempPath + "temp"))
-                        File.Delete(tempPath + "temp");
                 }
             }
+            if (File.Exists(tempPath + "temp"))
+                File.Delete(tempPath + "temp");
             return true;
         }
 
@@ -90,7 +90,7 @@ namespace Braridor.Doc.Editor.BLL
                 if (extStr.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || Path.GetExtension(extStr) != extStr)
                     return false;
                 targetFilePath += extStr;
-                using (FileStream fstarget = new FileStream(targetFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                using (FileStream fstarget = new FileStream(targetFilePath, FileMode.Create, FileAccess.ReadWrite))
                 {
                     int decResult = EncryptHelper.DecryptStreamByDes(file, fstarget, decKey);
                     if (decResult != 1)

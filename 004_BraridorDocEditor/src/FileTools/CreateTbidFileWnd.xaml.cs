@@ -113,6 +113,7 @@ namespace Braridor.Doc.Editor.FileTools
             {
                 labelSourceFile.Text = filePath;
                 labelTargetFile.Text = System.IO.Path.GetDirectoryName(filePath);
+                this._Path = filePath;
                 LoadDoubleEval();
                 EnvelopeType envelope = EnvelopeType.Default;
                 if (_isDoubleEval)
@@ -120,7 +121,6 @@ namespace Braridor.Doc.Editor.FileTools
                     envelope = EnvelopeType.FirstEnvelope;
                 }
                 txtName.Text = getTbidFileName(envelope, System.IO.Path.GetFileNameWithoutExtension(filePath));
-                this._Path = filePath;
             }
         }
 

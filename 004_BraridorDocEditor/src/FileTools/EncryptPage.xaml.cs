@@ -367,18 +367,8 @@ namespace Braridor.Doc.Editor.FileTools
                     mc.LoadingAdornerContent.ResetLoadingText();
                     if (o.Status == AsyncWorkerStatus.Completed)
                     {
-                        FrameworkElement pageTemplate = this;
-                        // Walks the logical parents up to the hosting window and records the
-                        // source file there as finished in the recent-files list.
-                        while (pageTemplate != null)
-                        {
-                            pageTemplate = pageTemplate.Parent as FrameworkElement;
-                            if (pageTemplate is Window)
-                            {
-                                (pageTemplate as MainEntry).SaveNameToRecentlyXml(sourceFilePath, "已完成");
-                                break;
-                            }
-                        }
+                        // Records the source file as finished in the main screen's recent-files list.
+                        MainEntry.sMainWindow?.SaveNameToRecentlyXml(sourceFilePath, "已完成");
                         AppClient.ShowMsg(this, "加密完成。");
                         // Setting DialogResult closes the window and reports success to the
                         // caller.

@@ -15,14 +15,14 @@ namespace Bid.Library.CA
 		}
 
 		/// <summary>
-		/// The agency of the key's certificates; with a subject, only when the key holds that subject's certificate.
+		/// The agency of the key's certificates; with a subject (not empty), only when the key holds that subject's certificate.
 		/// </summary>
 		public static ResultInfo<ICertificateAgency> Create(Issuer issuer, string subject)
 		{
 			try
 			{
 				var certificates = UsbKey.GetCertificates();
-				if (subject != null)
+				if (!string.IsNullOrEmpty(subject))
 				{
 					var found = new X509Certificate2Collection();
 					foreach (var cert in certificates)

@@ -170,10 +170,12 @@ namespace Braridor.Doc.FileOperate
         }
 
         /// <summary>
-        /// 新建或覆盖，从流的当前位置读到末尾
+        /// 新建或覆盖，从流的当前位置读到末尾；content 为 null（源包中没有该项）时不改动
         /// </summary>
         public void SaveStreamtoZipFile(string entryName, Stream content)
         {
+            if (content == null)
+                return;
             BeginWrite();
             var old = Find(entryName);
             if (old != null)

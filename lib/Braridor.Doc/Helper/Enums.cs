@@ -21,7 +21,10 @@ namespace Braridor.Doc.Helper
         /// 已生成 PDF 的投标文件（.tbid）
         /// </summary>
         SealedBidFile,
-        BiaoSheng
+        /// <summary>
+        /// 投标书（.tbid），同 SealedBidFile
+        /// </summary>
+        BiaoSheng = SealedBidFile
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Xml.Serialization;
-using Bid.Library;
 using Braridor.Doc.FileOperate;
 using Braridor.Doc.Helper;
 using Braridor.Doc.Model;
@@ -8,7 +7,7 @@ using Braridor.Doc.Model;
 namespace Braridor.Doc.Editor.BLL.Helper
 {
     /// <summary>
-    /// 读写招标/投标数据文件包内的招标项目数据
+    /// 读出招标/投标数据文件包内的招标项目数据
     /// </summary>
     public static class TenderProjectHelper
     {
@@ -20,14 +19,6 @@ namespace Braridor.Doc.Editor.BLL.Helper
                 xml = z.ExtractTxtFileToString(DocumentHelper.TendereeProjectEntry);
             }
             return (招标项目)new XmlSerializer(typeof(招标项目)).Deserialize(new StringReader(xml));
-        }
-
-        public static void Save(string packagePath, 招标项目 data)
-        {
-            using (var z = new ZipFileHelper(packagePath))
-            {
-                z.SaveStringToFile(DocumentHelper.TendereeProjectEntry, SerializeHelper.SaveXmlFromObj(data));
-            }
         }
     }
 }
