@@ -133,7 +133,7 @@ namespace Braridor.Doc.Editor
                             sc = decimal.Parse(Content).ToString("f2");                            
                         }
                         break;
-                    case OpenListFieldDataType.整数:
+                    case OpenListFieldDataType.时间:
                         sc = Content;
                         break;
                     // Any other type value shows as an empty string.

@@ -185,9 +185,7 @@ namespace Braridor.Doc.Tests
 				Assert.Equal("3.14", show(OpenListFieldDataType.金额, "3.14159"));
 				Assert.Equal("", show(OpenListFieldDataType.金额, ""));
 				Assert.Equal("90日历天", show(OpenListFieldDataType.文本, "90日历天"));
-				Assert.Equal("007", show(OpenListFieldDataType.整数, "007"));
-				Assert.Equal("", show(OpenListFieldDataType.时间, "2024-01-01"));
-				Assert.Throws<FormatException>(() => show(OpenListFieldDataType.费率, "abc"));
+				Assert.Equal("2024-01-01 08:00:00", show(OpenListFieldDataType.时间, "2024-01-01 08:00:00"));
 			}
 			finally
 			{

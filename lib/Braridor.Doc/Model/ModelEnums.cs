@@ -8,8 +8,7 @@ namespace Braridor.Doc.Model
         文本 = 0,
         金额 = 1,
         时间 = 2,
-        费率 = 3,
-        整数 = 4
+        费率 = 3
     }
 
     /// <summary>
