@@ -26,11 +26,6 @@ namespace Braridor.Doc.Editor
 
         protected 招标项目 Data { get; private set; }
 
-        /// <summary>
-        /// 开标一览表的显示行
-        /// </summary>
-        protected List<OpenListItemViewInfo> OpenListItems { get; private set; }
-
         protected PakcageDataType DataType { get; private set; }
 
         /// <summary>
@@ -47,8 +42,7 @@ namespace Braridor.Doc.Editor
         {
             Data = TenderProjectHelper.Load(packagePath);
             DataType = DocumentHelper.GetPakcageDataType(packagePath);
-            OpenListItems = OpenList.OrderBy(item => item.序号).Select(item => new OpenListItemViewInfo(item)).ToList();
-            OpenListView.ItemsSource = OpenListItems;
+            OpenListView.ItemsSource = OpenList.OrderBy(item => item.序号).Select(item => new OpenListItemViewInfo(item)).ToList();
             OnOpened();
         }
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
 using System.Windows.Controls;
-using Bid.Framework.Xpf;
 using Braridor.Doc.Model;
 
 namespace Braridor.Doc.Editor
@@ -36,29 +33,6 @@ namespace Braridor.Doc.Editor
             evalMethodContent = new EvalMethodContent(endIndex);
             tabEvalMethod.Content = evalMethodContent;
             evalMethodContent.OpenFile(Data);
-        }
-
-        private void Add_Click(object sender, RoutedEventArgs e)
-        {
-            var wnd = new OpenListDataEditWnd(null, DataType) { Owner = Window.GetWindow(this) };
-            if (wnd.ShowDialog() == true)
-            {
-                wnd.Data.Index = OpenListItems.Count == 0 ? 1 : OpenListItems.Max(item => item.Index) + 1;
-                OpenListItems.Add(wnd.Data);
-                lsvOpenList.Items.Refresh();
-            }
-        }
-
-        private void Delete_Click(object sender, RoutedEventArgs e)
-        {
-            var item = lsvOpenList.SelectedItem as OpenListItemViewInfo;
-            if (item == null)
-            {
-                AppClient.ShowMsg(Window.GetWindow(this), "请选择一个开标一览表项！");
-                return;
-            }
-            OpenListItems.Remove(item);
-            lsvOpenList.Items.Refresh();
         }
     }
 }

@@ -21,11 +21,6 @@ namespace Bid.Library
 		public bool CompletedSuccessfully { get; set; }
 
 		public Exception Exception { get; set; }
-
-		public string Message
-		{
-			get { return Exception == null ? string.Empty : Exception.Message; }
-		}
 	}
 
 	public class ResultInfo<T> : ResultInfo

@@ -22,26 +22,18 @@ namespace Braridor.Doc.BidDocument.Controls
             mainPdf = Path.Combine(tempDir, "main.pdf");
             int pages = PdfExporter.Export(ExportDocument.Load(bidPath), mainPdf);
 
-            var entries = new List<string>();
-            using (ZipFileHelper zip = new ZipFileHelper(bidPath))
-            {
-                entries.AddRange(zip.GetAllFileName().Where(n => n.StartsWith("OtherFiles/") && n.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase)));
-            }
-            if (envelope != EnvelopeType.FirstEnvelope)
-            {
-                var bill = DocumentHelper.GetTendererBill(bidPath);
-                if (bill != null && !string.IsNullOrEmpty(bill.BqPath) && bill.BqPath.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase))
-                    entries.Add(bill.BqPath);
-            }
-
+            var bill = envelope != EnvelopeType.FirstEnvelope ? DocumentHelper.GetTendererBill(bidPath) : null;
             var list = new List<AttachmentMapping>();
             using (ZipFileHelper zip = new ZipFileHelper(bidPath))
             {
+                var entries = zip.GetAllFileName().Where(n => n.StartsWith("OtherFiles/") && n.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase)).ToList();
+                if (bill != null && !string.IsNullOrEmpty(bill.BqPath) && bill.BqPath.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase))
+                    entries.Add(bill.BqPath);
                 foreach (var entry in entries.Where(zip.IsExistsFile))
                 {
                     string file = Path.Combine(tempDir, Guid.NewGuid().ToString("N") + ".pdf");
                     zip.ExtractFileToFile(entry, file);
-                    list.Add(new AttachmentMapping { Name = Path.GetFileName(entry), FilePath = file, PageIndex = pages - 1 });
+                    list.Add(new AttachmentMapping { FilePath = file, PageIndex = pages - 1 });
                 }
             }
             return list;
@@ -53,7 +45,6 @@ namespace Braridor.Doc.BidDocument.Controls
         /// </summary>
         public static void CreatePDFModelFile(string bidPath, string tempDir, string mainPdf, List<AttachmentMapping> atts, Action<double> progress)
         {
-            atts = atts ?? new List<AttachmentMapping>();
             string merged = Path.Combine(tempDir, Guid.NewGuid().ToString("N") + ".pdf");
             using (var output = new PdfDocument())
             using (var main = PdfReader.Open(mainPdf, PdfDocumentOpenMode.Import))
@@ -67,7 +58,7 @@ namespace Braridor.Doc.BidDocument.Controls
                     {
                         output.AddPage(page);
                         done++;
-                        if (progress != null) progress(done * 90 / total);
+                        progress(done * 90 / total);
                     };
                     for (int i = 0; i < main.PageCount; i++)
                     {
@@ -88,7 +79,7 @@ namespace Braridor.Doc.BidDocument.Controls
                 zip.SaveFiletoZipFile(merged, DocumentHelper.TendererPdfEntry);
                 zip.Save();
             }
-            if (progress != null) progress(100);
+            progress(100);
         }
     }
 }

@@ -94,7 +94,7 @@ namespace Braridor.Doc.BidDocument.Controls
                         zip.RemoveFile(old);
                 }
 
-                string dataXml = zip.IsExistsFile(PackageLayout.DataEntry) ? zip.ExtractTxtFileToString(PackageLayout.DataEntry) : null;
+                string dataXml = zip.ExtractTxtFileToString(PackageLayout.DataEntry);
                 XDocument data = string.IsNullOrWhiteSpace(dataXml) ? new XDocument(new XElement("body")) : XDocument.Parse(dataXml);
                 WriteData(data, FlowDocChecker.GetItems(Document));
                 zip.SaveStringToFile(PackageLayout.DataEntry, data.ToString());

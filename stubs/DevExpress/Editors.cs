@@ -16,18 +16,10 @@ namespace DevExpress.Xpf.Editors
 {
     public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
 
-    /// <summary>Data of EditValueChanged: the value before and after the change.</summary>
+    /// <summary>Data of EditValueChanged.</summary>
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
-        public EditValueChangedEventArgs(object oldValue, object newValue)
-            : base(TextEdit.EditValueChangedEvent)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public object OldValue { get; private set; }
-        public object NewValue { get; private set; }
+        internal EditValueChangedEventArgs() : base(TextEdit.EditValueChangedEvent) { }
 
         protected override void InvokeEventHandler(Delegate genericHandler, object genericTarget)
         {
@@ -40,7 +32,7 @@ namespace DevExpress.Xpf.Editors
     {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register("EditValue",
             typeof(object), typeof(TextEdit), new FrameworkPropertyMetadata(null,
-                FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
+                FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextEdit)d).OnEditValueChanged(e.NewValue)));
         public static readonly RoutedEvent EditValueChangedEvent = EventManager.RegisterRoutedEvent("EditValueChanged",
             RoutingStrategy.Bubble, typeof(EditValueChangedEventHandler), typeof(TextEdit));
 
@@ -73,7 +65,7 @@ namespace DevExpress.Xpf.Editors
             finally { syncing = false; }
         }
 
-        void OnEditValueChanged(object oldValue, object newValue)
+        void OnEditValueChanged(object newValue)
         {
             if (!syncing)
             {
@@ -81,7 +73,7 @@ namespace DevExpress.Xpf.Editors
                 try { Text = FormatValue(newValue); }
                 finally { syncing = false; }
             }
-            RaiseEvent(new EditValueChangedEventArgs(oldValue, newValue));
+            RaiseEvent(new EditValueChangedEventArgs());
         }
 
         internal static ControlTemplate MakeTemplate(string buttons)
@@ -194,9 +186,19 @@ namespace DevExpress.Xpf.Editors
         public ComboBoxEdit()
         {
             IsEditable = true;
-            // The selection is reported by SelectedIndexChanged; the list's own SelectionChanged stops here, so that it
-            // doesn't reach a Selector (a TabControl) around the editor.
-            SelectionChanged += (s, e) => e.Handled |= e.OriginalSource == this;
+            ReportSelection(this, SelectedIndexChangedEvent);
+        }
+
+        /// <summary>Reports the selection of a list by SelectedIndexChanged; the list's own SelectionChanged stops here,
+        /// so that it doesn't reach a Selector (a TabControl) around the editor.</summary>
+        internal static void ReportSelection(Selector list, RoutedEvent selectedIndexChanged)
+        {
+            list.SelectionChanged += (s, e) =>
+            {
+                if (e.OriginalSource != list) return;
+                e.Handled = true;
+                list.RaiseEvent(new RoutedEventArgs(selectedIndexChanged, list));
+            };
         }
 
         /// <summary>False: only an item of the list can be chosen.</summary>
@@ -211,12 +213,6 @@ namespace DevExpress.Xpf.Editors
             add { AddHandler(SelectedIndexChangedEvent, value); }
             remove { RemoveHandler(SelectedIndexChangedEvent, value); }
         }
-
-        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
-        {
-            base.OnSelectionChanged(e);
-            RaiseEvent(new RoutedEventArgs(SelectedIndexChangedEvent, this));
-        }
     }
 
     /// <summary>A list; raises SelectedIndexChanged when the selection moves.</summary>
@@ -227,20 +223,13 @@ namespace DevExpress.Xpf.Editors
 
         public ListBoxEdit()
         {
-            // As in ComboBoxEdit: SelectedIndexChanged reports the selection, SelectionChanged stops here.
-            SelectionChanged += (s, e) => e.Handled |= e.OriginalSource == this;
+            ComboBoxEdit.ReportSelection(this, SelectedIndexChangedEvent);
         }
 
         public event RoutedEventHandler SelectedIndexChanged
         {
             add { AddHandler(SelectedIndexChangedEvent, value); }
             remove { RemoveHandler(SelectedIndexChangedEvent, value); }
-        }
-
-        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
-        {
-            base.OnSelectionChanged(e);
-            RaiseEvent(new RoutedEventArgs(SelectedIndexChangedEvent, this));
         }
     }
 }

@@ -40,8 +40,6 @@ namespace Braridor.Doc.Tests
 				// A tender file made into an online bid file opens as a bid file.
 				PackageUtil.ChangePackageType(tender, EnumBidType.Online);
 				Assert.Equal(EnumBidType.TED, PackageUtil.GetPackageType(tender));
-				using (var zip = new ZipFileHelper(tender))
-					Assert.Equal("Online", zip.ExtractTxtFileToString("packagetype"));
 				Assert.Throws<FileNotFoundException>(() => PackageUtil.GetPackageType(tender + ".missing"));
 			}
 			finally

@@ -245,7 +245,7 @@ namespace Braridor.Doc.Tests
 
 			Assert.True(DocumentEncryptHelper.Encrypt(package, encrypted, key, subject).CompletedSuccessfully);
 			var result = DocumentEncryptHelper.Decrypt(encrypted, decrypted, null);
-			Assert.True(result.CompletedSuccessfully, result.Message);
+			Assert.True(result.CompletedSuccessfully, result.Exception?.Message);
 			Assert.Equal(File.ReadAllBytes(package), File.ReadAllBytes(decrypted));
 
 			Braridor.Doc.FileEncryptHelper.FileEncryptHelper.Instance.Decrypt(encrypted, decrypted2, key);

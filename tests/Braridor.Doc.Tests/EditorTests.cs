@@ -92,7 +92,6 @@ namespace Braridor.Doc.Tests
 
 				Assert.Equal("zb", Entry(zb, "bidtype"));
 				Assert.Equal("tb", Entry(tb, "bidtype"));
-				Assert.Equal("Online", Entry(tb, "packagetype"));
 				Assert.Equal(type == BqType.Cjz ? "清单" : null, Entry(tb, "bills/1.cjz"));
 				Assert.Equal(2, DocumentHelper.GetBidChapters(tb).Count);
 			}

@@ -24,9 +24,7 @@ namespace Bid.BqFileExt.Model
 
 	public class FixedUnitPriceItem
 	{
-		public string Code { get; set; }
 		public string Name { get; set; }
-		public string Unit { get; set; }
 		public decimal UnitPrice { get; set; }
 	}
 }

@@ -25,11 +25,6 @@ namespace Bid.Library.CA
 
 		public X509Certificate2 X509 { get; private set; }
 
-		public string Subject
-		{
-			get { return X509.Subject; }
-		}
-
 		/// <summary>
 		/// The common name of the holder.
 		/// </summary>

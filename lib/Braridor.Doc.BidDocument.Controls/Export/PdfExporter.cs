@@ -154,16 +154,14 @@ namespace Braridor.Doc.BidDocument.Controls.Export
         {
             public const string FamilyName = "SimSun";
             private static readonly object Sync = new object();
-            private static bool registered;
 
             public static void Register()
             {
                 lock (Sync)
                 {
                     // PDFsharp takes one resolver per process: one set elsewhere serves this too.
-                    if (registered || GlobalFontSettings.FontResolver != null) return;
+                    if (GlobalFontSettings.FontResolver != null) return;
                     GlobalFontSettings.FontResolver = new CjkFontResolver();
-                    registered = true;
                 }
             }
 
@@ -178,11 +176,9 @@ namespace Braridor.Doc.BidDocument.Controls.Export
                 var candidates = new[]
                 {
                     Path.Combine(fonts, "simhei.ttf"), Path.Combine(fonts, "simkai.ttf"), Path.Combine(fonts, "simfang.ttf"),
-                    Path.Combine(fonts, "simsun.ttc"), Path.Combine(fonts, "msyh.ttc"), Path.Combine(fonts, "arial.ttf"),
-                    "/usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf",
-                    "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"
+                    Path.Combine(fonts, "simsun.ttc"), Path.Combine(fonts, "msyh.ttc"), Path.Combine(fonts, "arial.ttf")
                 };
-                string file = candidates.FirstOrDefault(f => !string.IsNullOrEmpty(f) && File.Exists(f));
+                string file = candidates.FirstOrDefault(File.Exists);
                 if (file == null) throw new FileNotFoundException("没有找到可用于导出 PDF 的字体。");
                 return File.ReadAllBytes(file);
             }

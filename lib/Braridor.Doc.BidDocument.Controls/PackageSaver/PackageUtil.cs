@@ -1,5 +1,6 @@
 using Braridor.Doc.FileOperate;
-using System;
+using Braridor.Doc.Helper;
+using Braridor.Doc.SignSeal;
 using System.IO;
 
 namespace Braridor.Doc.BidDocument.Controls.PackageSaver
@@ -7,16 +8,10 @@ namespace Braridor.Doc.BidDocument.Controls.PackageSaver
     /// <summary>
     /// Package kind and seal state.
     /// Entry "bidtype" holds the side: "zb" for a tender file (Standerd), "tb" for a bid file (TED).
-    /// Entry "packagetype" holds the EnumBidType name the package was last given; it tells an
-    /// Online bid file (made from a downloaded tender file) from one made otherwise.
     /// Entry "SignSeal.xml" exists once the package carries a signature or seal.
     /// </summary>
     public static class PackageUtil
     {
-        public const string BidTypeEntry = "bidtype";
-        public const string PackageTypeEntry = "packagetype";
-        public const string SignSealEntry = "SignSeal.xml";
-
         /// <summary>
         /// 文件包是否已签章
         /// </summary>
@@ -24,7 +19,7 @@ namespace Braridor.Doc.BidDocument.Controls.PackageSaver
         {
             using (ZipFileHelper zip = OpenExisting(packagePath))
             {
-                return zip.IsExistsFile(SignSealEntry);
+                return zip.IsExistsFile(SignFiles.SignSealFile);
             }
         }
 
@@ -35,8 +30,7 @@ namespace Braridor.Doc.BidDocument.Controls.PackageSaver
         {
             using (ZipFileHelper zip = OpenExisting(packagePath))
             {
-                string side = zip.IsExistsFile(BidTypeEntry) ? zip.ExtractTxtFileToString(BidTypeEntry) : null;
-                side = (side ?? string.Empty).Trim().ToLower();
+                string side = zip.ExtractTxtFileToString(DocumentHelper.BidTypeEntry).Trim().ToLower();
                 if (side == "zb")
                     return EnumBidType.Standerd;
                 if (side == "tb")
@@ -46,27 +40,13 @@ namespace Braridor.Doc.BidDocument.Controls.PackageSaver
         }
 
         /// <summary>
-        /// 修改文件包类型
+        /// 修改文件包类型（招标文件或投标文件）
         /// </summary>
         public static void ChangePackageType(string packagePath, EnumBidType type)
         {
             using (ZipFileHelper zip = OpenExisting(packagePath))
             {
-                switch (type)
-                {
-                    case EnumBidType.Standerd:
-                        zip.SaveStringToFile(BidTypeEntry, "zb");
-                        break;
-                    case EnumBidType.TED:
-                    case EnumBidType.Online:
-                        zip.SaveStringToFile(BidTypeEntry, "tb");
-                        break;
-                    default:
-                        if (zip.IsExistsFile(BidTypeEntry))
-                            zip.RemoveFile(BidTypeEntry);
-                        break;
-                }
-                zip.SaveStringToFile(PackageTypeEntry, type.ToString());
+                zip.SaveStringToFile(DocumentHelper.BidTypeEntry, type == EnumBidType.Standerd ? "zb" : "tb");
             }
         }
 

@@ -85,7 +85,7 @@ namespace Braridor.Doc.DataImport
                 return string.Empty;
             using (ZipFileHelper zip = new ZipFileHelper(zipFileName))
             {
-                return zip.IsExistsFile(entry) ? zip.ExtractTxtFileToString(entry) : string.Empty;
+                return zip.ExtractTxtFileToString(entry);
             }
         }
     }

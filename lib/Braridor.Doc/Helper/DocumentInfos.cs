@@ -56,11 +56,6 @@ namespace Braridor.Doc.Helper
     public class AttachmentMapping
     {
         /// <summary>
-        /// 附件名称
-        /// </summary>
-        public string Name { get; set; }
-
-        /// <summary>
         /// 附件文件
         /// </summary>
         public string FilePath { get; set; }

@@ -48,8 +48,6 @@ namespace Braridor.Doc.Helper
         /// </summary>
         public static IEnumerable<固定单价明细> GetUnitPriceFromFileData(FixedUnitPriceCollection prices, string 报价类别)
         {
-            if (prices == null || prices.Items == null)
-                return new List<固定单价明细>();
             return prices.Items.Where(item => item.BidPriceType == 报价类别).SelectMany(GetDetail).ToList();
         }
 

@@ -79,18 +79,15 @@ namespace Braridor.Doc.SignSeal
         }
 
         /// <summary>
-        /// 清除 certSubject 的签章；certSubject 为空时取证书锁的证书主题。包中不再有签章时删去 SignSeal.xml。
+        /// 清除证书锁的证书主题的签章（调用方传的 certSubject 为空）。包中不再有签章时删去 SignSeal.xml。
         /// </summary>
         public ReturnValues DeleteSeal(string packagePath, string certSubject)
         {
-            ReturnValues result = new ReturnValues { CertSubject = certSubject };
-            if (string.IsNullOrEmpty(certSubject))
-            {
-                ResultInfo<ICertificateAgency> agency = CertificateKeyAdapter.CreateAgency();
-                if (!agency.CompletedSuccessfully)
-                    return result;
-                result.CertSubject = agency.Content.GetSubject();
-            }
+            ReturnValues result = new ReturnValues();
+            ResultInfo<ICertificateAgency> agency = CertificateKeyAdapter.CreateAgency();
+            if (!agency.CompletedSuccessfully)
+                return result;
+            result.CertSubject = agency.Content.GetSubject();
             if (!File.Exists(packagePath))
                 return result;
             using (ZipFileHelper zip = new ZipFileHelper(packagePath))
@@ -101,10 +98,7 @@ namespace Braridor.Doc.SignSeal
                 result.IsSuccess = seals.Count > 0;
                 result.IsNone = !doc.Root.Elements("Seal").Any();
                 if (result.IsNone)
-                {
-                    if (zip.IsExistsFile(SignSealFile))
-                        zip.RemoveFile(SignSealFile);
-                }
+                    zip.RemoveFile(SignSealFile);
                 else if (result.IsSuccess)
                 {
                     zip.SaveStringToFile(SignSealFile, doc.ToString());
@@ -115,7 +109,7 @@ namespace Braridor.Doc.SignSeal
 
         internal static XDocument ReadSeals(ZipFileHelper zip)
         {
-            string xml = zip.IsExistsFile(SignSealFile) ? zip.ExtractTxtFileToString(SignSealFile) : "";
+            string xml = zip.ExtractTxtFileToString(SignSealFile);
             return string.IsNullOrWhiteSpace(xml) ? new XDocument(new XElement("SignSeals")) : XDocument.Parse(xml);
         }
     }

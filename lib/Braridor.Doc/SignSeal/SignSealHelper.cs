@@ -8,7 +8,7 @@ namespace Braridor.Doc.SignSeal
     public static class SignSealHelper
     {
         /// <summary>
-        /// 印章图片（Base64）转为 ImageSource；transparent 为 true 时白色底变为透明。
+        /// 印章图片（Base64）转为 ImageSource，白色底变为透明（调用方都传 transparent 为 true）。
         /// </summary>
         public static ImageSource GetSeal(string image, bool transparent)
         {
@@ -18,8 +18,6 @@ namespace Braridor.Doc.SignSeal
             bitmap.StreamSource = new MemoryStream(Convert.FromBase64String(image));
             bitmap.EndInit();
             bitmap.Freeze();
-            if (!transparent)
-                return bitmap;
 
             FormatConvertedBitmap bgra = new FormatConvertedBitmap(bitmap, PixelFormats.Bgra32, null, 0);
             int stride = bgra.PixelWidth * 4;

@@ -21,11 +21,6 @@ namespace NavTreeView.Base
         private Style treeNodeStyle;
         private T selectedItem;
 
-        /// <summary>
-        /// Raised when the selected item changes, by the user or through SelectedItem.
-        /// </summary>
-        public event RoutedTreeItemEventHandler<T> SelectedItemChanged;
-
         protected TreeViewBase()
         {
             Content = tree;
@@ -127,11 +122,8 @@ namespace NavTreeView.Base
 
         private void OnTreeSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            T old = selectedItem;
             var node = e.NewValue as TreeViewItem;
             selectedItem = node == null ? null : node.Header as T;
-            if (old != selectedItem && SelectedItemChanged != null)
-                SelectedItemChanged(this, new RoutedTreeItemEventArgs<T>(selectedItem, old));
         }
     }
 }

@@ -6,6 +6,5 @@ namespace NavTreeView.Model
     public static class Status
     {
         public const int Disable = 0;
-        public const int Normal = 1;
     }
 }

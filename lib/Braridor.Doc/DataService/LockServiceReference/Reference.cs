@@ -22,10 +22,6 @@ namespace Braridor.Doc.DataService.LockServiceReference
         LockRule GetLockRule();
     }
 
-    public interface IBraridorServiceChannel : IBraridorService, IClientChannel
-    {
-    }
-
     /// <summary>
     /// 锁定规则服务的客户端。默认构造时绑定取 BindingManager.DefaultBinding，
     /// 地址取配置文件中 Braridor.Doc.DataService 的服务器地址加上服务名。
@@ -37,11 +33,6 @@ namespace Braridor.Doc.DataService.LockServiceReference
 
         public BraridorServiceClient()
             : base(BindingManager.DefaultBinding, new EndpointAddress(GetServiceAddress()))
-        {
-        }
-
-        public BraridorServiceClient(System.ServiceModel.Channels.Binding binding, EndpointAddress remoteAddress)
-            : base(binding, remoteAddress)
         {
         }
 

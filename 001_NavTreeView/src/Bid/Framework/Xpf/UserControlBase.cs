@@ -1,30 +1,16 @@
-using System.Windows;
 using System.Windows.Controls;
 
 namespace Bid.Framework.Xpf
 {
     /// <summary>
-    /// Base of the program's user controls and pages. Refresh reloads the control through
-    /// RefreshInternal: at once when forced or loaded, otherwise when it next loads.
+    /// Base of the program's user controls and pages. Refresh reloads the control through RefreshInternal
+    /// (every caller forces it, so it reloads at once).
     /// </summary>
     public class UserControlBase : UserControl
     {
-        private bool refreshPending;
-
-        public UserControlBase()
-        {
-            Loaded += UserControlBase_Loaded;
-        }
-
         public void Refresh(bool force)
         {
-            if (force || IsLoaded)
-            {
-                refreshPending = false;
-                RefreshInternal();
-            }
-            else
-                refreshPending = true;
+            RefreshInternal();
         }
 
         /// <summary>
@@ -32,12 +18,6 @@ namespace Bid.Framework.Xpf
         /// </summary>
         protected virtual void RefreshInternal()
         {
-        }
-
-        private void UserControlBase_Loaded(object sender, RoutedEventArgs e)
-        {
-            if (refreshPending)
-                Refresh(true);
         }
     }
 }

@@ -1,14 +1,12 @@
-using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Bid.Framework.Xpf.Grid.Service;
 
 namespace Bid.Framework.Xpf.DX.Controls
 {
     /// <summary>
-    /// The application's skin: the framework's shared styles and templates (navigation tree nodes,
-    /// print templates), merged once into the application's resources so every window finds them.
+    /// The application's skin: the framework's shared form styles, merged once into the application's
+    /// resources so every window finds them.
     /// </summary>
     public static class AppSkin
     {
@@ -18,10 +16,7 @@ namespace Bid.Framework.Xpf.DX.Controls
         {
             if (installed || Application.Current == null)
                 return;
-            var dictionaries = Application.Current.Resources.MergedDictionaries;
-            dictionaries.Add((ResourceDictionary)Application.LoadComponent(new Uri("/Bid.Framework.Xpf;component/NavTreeView/Themes/TreeResources.xaml", UriKind.Relative)));
-            dictionaries.Add(new PrintTemplates());
-            dictionaries.Add(FormStyles());
+            Application.Current.Resources.MergedDictionaries.Add(FormStyles());
             installed = true;
         }
 
