@@ -17,6 +17,8 @@ namespace App
             base.OnStartup(e);
             AppDomain.CurrentDomain.SetData("AppEntryOptions", e.Args);
             InstallDataFile("SystemFile.xml");
+            // 文件同步 reads the template update packages from this folder beside the program.
+            Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fileupdat"));
             MainWindow = new LauncherWindow(new Braridor.Doc.Editor.MainEntry());
             MainWindow.Show();
         }

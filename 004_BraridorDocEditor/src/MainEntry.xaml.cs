@@ -1438,6 +1438,7 @@ namespace Braridor.Doc.Editor
                         {
                             ListViewItem listItem = new ListViewItem();
                             listItem.Content = item.ErrorText;
+                            listItem.Tag = item.Element;
                             CheckedList.Items.Add(listItem);
                         }
                     }

@@ -198,8 +198,12 @@ namespace Braridor.Doc.Tests
 			Assert.Equal("90日历天", info.Period);
 			Assert.Equal("一标段", DocumentHelper.GetTendererFileBaseInfo(path).ChapterName);
 
-			var invalid = Package(new Dictionary<string, string> { { "data.xml", "<body><field dbidentify=\"TENDERER_DOCUMENT\" /></body>" } });
-			Assert.Null(ReadPackageData.GetLocalTenderValue(invalid));
+			// A tender package without the bid-letter group still names its project, from its data option.
+			var noLetter = Package(new Dictionary<string, string> { { "projectInfo.xml", SerializeHelper.SaveXmlFromObj(option) }, { "data.xml", "<body><field dbidentify=\"TENDERER_DOCUMENT\" /></body>" } });
+			info = ReadPackageData.GetLocalTenderValue(noLetter);
+			Assert.Equal("某道路工程", info.ProjectName);
+			Assert.Null(info.TendererName);
+			Assert.Null(ReadPackageData.GetLocalTenderValue(Package(new Dictionary<string, string>())).ProjectName);
 			Assert.Null(ReadPackageData.GetLocalTenderValue(Package(new Dictionary<string, string> { { "data.xml", "not xml" } })));
 		}
 

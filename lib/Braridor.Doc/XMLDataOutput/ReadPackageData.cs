@@ -13,7 +13,7 @@ namespace XMLDataOutput
         private const string LetterPath = "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER";
 
         /// <summary>
-        /// 投标函；没有 data.xml、不能解析或没有投标函时为 null
+        /// 投标函；没有 data.xml 或没有投标函时读不到的字段为空（项目名称取文件包的数据选项），data.xml 不能解析时为 null
         /// </summary>
         public static MainInfo GetLocalTenderValue(string packagePath)
         {
@@ -21,19 +21,16 @@ namespace XMLDataOutput
             using (ZipFileHelper zip = new ZipFileHelper(packagePath))
             {
                 string xml = zip.ExtractTxtFileToString("data.xml");
-                if (string.IsNullOrWhiteSpace(xml))
-                    return null;
                 try
                 {
-                    doc.LoadXml(xml);
+                    if (!string.IsNullOrWhiteSpace(xml))
+                        doc.LoadXml(xml);
                 }
                 catch (XmlException)
                 {
                     return null;
                 }
             }
-            if (EvalDataHelper.SelectDataNode(doc, LetterPath, false) == null)
-                return null;
 
             var info = new MainInfo
             {
