@@ -39,7 +39,6 @@ namespace App
                 return;
             ResizeMode = options.WindowResizeMode;
             Topmost = options.TopMost;
-            WindowStyle = options.ShowTitle ? WindowStyle.SingleBorderWindow : WindowStyle.None;
             MinWidth = options.MinWidth;
             MinHeight = options.MinHeight;
         }

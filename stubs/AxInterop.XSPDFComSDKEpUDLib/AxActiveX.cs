@@ -2,6 +2,9 @@
 // The real control renders PDF files and places electronic signatures with a signing device.
 // Neither a renderer nor a signing device is rebuilt here: this plain WinForms control keeps the
 // opened file and names it; every call that needs the renderer or the device reports failure.
+// Its toolbar has the real control's 签章 and 删除签章 buttons, shown while a file is open; they raise
+// AfterSignPDF and AfterDelSignature as the real control does after signing or removing a signature,
+// but make no signature (that needs the device): the file stays as opened.
 using System;
 using System.Drawing;
 using System.IO;
@@ -12,6 +15,8 @@ namespace AxXSPDFComSDKEpUDLib
     public class AxActiveX : UserControl
     {
         private readonly Label info = new Label();
+        private readonly ToolStrip toolBar = new ToolStrip { Visible = false };
+        private readonly ToolStripButton deleteSign = new ToolStripButton("删除签章") { Enabled = false };
         private string currentFile;
 
         public AxActiveX()
@@ -19,6 +24,10 @@ namespace AxXSPDFComSDKEpUDLib
             this.info.Dock = DockStyle.Fill;
             this.info.TextAlign = ContentAlignment.MiddleCenter;
             this.Controls.Add(this.info);
+            this.toolBar.Items.Add("签章", null, (s, e) => AfterSignPDF?.Invoke(this, EventArgs.Empty));
+            this.deleteSign.Click += (s, e) => AfterDelSignature?.Invoke(this, EventArgs.Empty);
+            this.toolBar.Items.Add(this.deleteSign);
+            this.Controls.Add(this.toolBar);
         }
 
         public event EventHandler AfterOpenFile;
@@ -55,6 +64,7 @@ namespace AxXSPDFComSDKEpUDLib
 
         public void EnableDeleteSign(bool enable)
         {
+            this.deleteSign.Enabled = enable;
         }
 
         /// <summary>Checks and keeps the file; false when it does not exist.</summary>
@@ -64,6 +74,7 @@ namespace AxXSPDFComSDKEpUDLib
                 return false;
             this.currentFile = Path.GetFullPath(path);
             this.info.Text = "PDF 预览不可用：" + this.currentFile;
+            this.toolBar.Visible = true;
             AfterOpenFile?.Invoke(this, EventArgs.Empty);
             return true;
         }
@@ -72,6 +83,7 @@ namespace AxXSPDFComSDKEpUDLib
         {
             this.currentFile = null;
             this.info.Text = string.Empty;
+            this.toolBar.Visible = false;
         }
 
         public string Ep_GetCurrentFilePath()

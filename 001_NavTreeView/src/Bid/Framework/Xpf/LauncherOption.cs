@@ -12,7 +12,7 @@ namespace Bid.Framework.Xpf
         public bool TopMost { get; set; }
 
         /// <summary>
-        /// Whether the window shows its title bar.
+        /// Whether the content wants a title of the launcher's own; the window keeps its frame either way.
         /// </summary>
         public bool ShowTitle { get; set; }
 
