@@ -63,13 +63,16 @@ namespace NavTreeView.Model
         public void LoadedComplete(object sender, RoutedEventArgs e)
         {
             // The visual tree is only populated once the control has loaded, so searching from the
-            // constructor would find no trees.
+            // constructor would find no trees. Loaded comes again after an unload, so the list is
+            // found anew and each handler is attached once.
+            list.Clear();
             FindNavTreeList(this, list);
             if(list.Count!=0)
             {
                 foreach (var tempNav in list) //遍历List设置样式及事件
                 {
                     tempNav.TreeNodeStyle = Resources["SimpleFolders"] as Style;
+                    tempNav.PreviewMouseUp -= treeManager_PreviewMouseUp;
                     tempNav.PreviewMouseUp += treeManager_PreviewMouseUp;
                 }
                 //TreeView间距

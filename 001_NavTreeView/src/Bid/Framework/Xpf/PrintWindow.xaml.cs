@@ -161,6 +161,7 @@ namespace Bid.Framework.Xpf {
             printView = view;
             PageHeaderTemplate = pageHeader;
             headerData = data;
+            PageHeader = new PrintTemplateAndData { Template = pageHeader, Data = data };
             string footText = string.Format("{0}  {1}", DateTime.Now.ToString(), AppClient.User.Name);
             printInfo = new PrintInfo();
             printInfo.Footer = footText;
