@@ -83,7 +83,7 @@ namespace Braridor.Doc.Editor
             else
             {
 
-                data.招标工程.评标办法.一信封.ForEach(item =>
+                data.招标工程.评标办法.一信封?.ForEach(item =>
                 {
                     SettingInfo eval1 = new SettingInfo()
                     {
@@ -245,8 +245,9 @@ namespace Braridor.Doc.Editor
             if (_data.招标工程.评标办法 == null)
             {
                 _data.招标工程.评标办法 = new 招标项目招标工程评标办法();
-                _data.招标工程.评标办法.一信封 = new List<评审项>();
             }
+            if (_data.招标工程.评标办法.一信封 == null)
+                _data.招标工程.评标办法.一信封 = new List<评审项>();
             // The model's item list is rebuilt from the tree on every save, in tree order. Each
             // item's factor list is cleared and refilled, so rows removed from the tree drop out
             // of the saved data.
@@ -425,9 +426,8 @@ namespace Braridor.Doc.Editor
                             {
                                 if (!_lst.Any(item => item.Setting == SettingType.PriceEval))
                                 {
-                                    // A re-enabled price review row goes back at position 1, not
-                                    // at the end.
-                                    _lst.Insert(1, priceSetting);
+                                    // A re-enabled price review row goes back at the end.
+                                    _lst.Add(priceSetting);
                                 }
                             }
 
@@ -520,7 +520,10 @@ namespace Braridor.Doc.Editor
                 {
                     // Deleting a factor removes only that row.
                     if (data.Setting == SettingType.EvalmethodDetail)
+                    {
                         _lst.Remove(data);
+                        SaveData();
+                    }
                     if (data.Setting == SettingType.EvalMethod)
                     {
                         // A review item is removed together with all its factors, so no factor is

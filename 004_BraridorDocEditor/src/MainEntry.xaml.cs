@@ -55,6 +55,7 @@ namespace Braridor.Doc.Editor
         private bool isCanConnectServer;
         private string currentPath;
         private string filesPath;
+        private string viewPdfEntryName;
         private TextElementInfo CurrentCheckItem;
         private const int MAXRECENTLYFILELENGTH = 10;
         private static readonly string RecentlyFile = Path.Combine(ClientConfiguration.AppFolder_Data, "RecentlyFiles.xml");
@@ -433,15 +434,14 @@ namespace Braridor.Doc.Editor
             // The PDF is extracted to a temporary file, because the ActiveX viewer opens files
             // from disk and not from the package.
             string tempPdfFile = CacheHelper.GetTempFilePath() + ".pdf";
+            // A sealed bid package stores the tenderer PDF. Every other type stores the tenderee PDF.
+            string storageFileName = packageType == EnumFileType.SealedBidFile ? "Braridor_TendererDocument.pdf" : "Braridor_TendereeDocument.pdf";
             AsyncWorker worker = new AsyncWorker()
             {
                 Async = () =>
                 {
                     using (ZipFileHelper helper = new ZipFileHelper(filePath))
                     {
-                        // A sealed bid package stores the tenderer PDF. Every other type stores
-                        // the tenderee PDF.
-                        string storageFileName = packageType == EnumFileType.SealedBidFile ? "Braridor_TendererDocument.pdf" : "Braridor_TendereeDocument.pdf";
                         if (!helper.IsExistsFile(storageFileName))
                             throw new Exception("文件已损坏！");
                         helper.ExtractFileToFile(storageFileName, tempPdfFile);
@@ -517,6 +517,7 @@ namespace Braridor.Doc.Editor
                         this.lblPath.Text = filePath;
                         filesPath = filePath;
                         fileViewPath = filePath;
+                        viewPdfEntryName = storageFileName;
                     }
                 }
                 else
@@ -589,10 +590,10 @@ namespace Braridor.Doc.Editor
         private void SavePdfToZip()
         {
             // The package path is the file being viewed (FilesPath), not the file being edited.
-            // The signed PDF always replaces Braridor_TendererDocument.pdf.
+            // The signed PDF replaces the entry it was opened from.
             using (ZipFileHelper zipHelper = new ZipFileHelper(FilesPath))
             {
-                zipHelper.SaveFiletoZipFile(this.pdfAx.Ep_GetCurrentFilePath(), "Braridor_TendererDocument.pdf");
+                zipHelper.SaveFiletoZipFile(this.pdfAx.Ep_GetCurrentFilePath(), viewPdfEntryName);
                 pdfAx.ShowBookmark(true);
                 pdfAx.EnableDeleteSign(true);
             }
@@ -820,15 +821,19 @@ namespace Braridor.Doc.Editor
                     Async = () =>
                     {
                         // Exporting needs an STA thread, as WPF document objects require. Join
-                        // keeps the async worker busy until the export has finished.
+                        // keeps the async worker busy until the export has finished; its failure
+                        // is passed on to the worker.
+                        Exception error = null;
                         Thread t = new Thread(new ThreadStart(() =>
                         {
-                            BidEditHelper.ExportOtherFormatFile(this.bidEditor.PackagePath, SaveFileName);
+                            try { BidEditHelper.ExportOtherFormatFile(this.bidEditor.PackagePath, SaveFileName); }
+                            catch (Exception ex) { error = ex; }
                         }));
                         t.SetApartmentState(ApartmentState.STA);
                         t.IsBackground = true;
                         t.Start();
                         t.Join();
+                        if (error != null) throw error;
                     }
                 };
                 this.mc.RunAsync(worker, o =>
@@ -1100,14 +1105,17 @@ namespace Braridor.Doc.Editor
             {
                 Async = () =>
                 {
+                    Exception error = null;
                     Thread t = new Thread(new ThreadStart(() =>
                     {
-                        BidEditHelper.ExportOtherFormatFile(this.filesPath, savePath);
+                        try { BidEditHelper.ExportOtherFormatFile(this.filesPath, savePath); }
+                        catch (Exception ex) { error = ex; }
                     }));
                     t.SetApartmentState(ApartmentState.STA);
                     t.IsBackground = true;
                     t.Start();
                     t.Join();
+                    if (error != null) throw error;
                 }
             };
             this.mc.RunAsync(worker, o =>
@@ -2300,7 +2308,7 @@ namespace Braridor.Doc.Editor
             {
                 try
                 {
-                    System.IO.File.Copy(zhuceFileName, fileName);
+                    System.IO.File.Copy(zhuceFileName, fileName, true);
                 }
                 catch (Exception ee)
                 {
@@ -2326,7 +2334,9 @@ namespace Braridor.Doc.Editor
                 if (AppClient.ShowMsg(Window.GetWindow(this), "签章后文件自动保存，并且撤销签章前，文件将不能再次修改！\r\n是否继续？", "签章提示", MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
                     return;
 
-                SaveFileAndLetter(this.currentPath);
+                // The letter data is written before sealing, not in the background, so the seal covers it.
+                this.bidEditor.SavePackage();
+                SaveLetter(this.currentPath);
 
                 if (SignSeals(this.currentPath))
                 {
@@ -2367,7 +2377,7 @@ namespace Braridor.Doc.Editor
 
             GridBusy.Visibility = Visibility.Visible;
             // This method returns as soon as the worker is started. Callers that continue right
-            // away, such as signing or closing the editor, run while the letter data may still be
+            // away, such as closing the editor, run while the letter data may still be
             // being written.
             using (BackgroundWorker bg = new BackgroundWorker())
             {

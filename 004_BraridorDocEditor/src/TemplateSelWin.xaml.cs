@@ -194,6 +194,7 @@ namespace Braridor.Doc.Editor {
                 {
                   
                     Bid.Framework.Xpf.AppClient.ShowMsg(this, ex.Message);
+                    return;
                 }
 
                 DialogResult = true;

@@ -69,7 +69,8 @@ namespace Braridor.Doc.Editor {
                     using (var bw = new System.ComponentModel.BackgroundWorker())
                     {
                         bw.DoWork += (o, eDo) => {
-                            Braridor.Doc.Helper.DocumentHelper.ExportFileFromBid(_packetPath, chap.BqPath, targetPath);
+                            var result = Braridor.Doc.Helper.DocumentHelper.ExportFileFromBid(_packetPath, chap.BqPath, targetPath);
+                            if (!result.CompletedSuccessfully) throw result.Exception;
                         };
 
                         bw.RunWorkerCompleted += (o, eComplted) => 

@@ -64,7 +64,7 @@ namespace Braridor.Doc.Editor
                                 // The new Tree.xml text is built first and saved only after the
                                 // rename succeeds, so a failed rename leaves the tree unchanged.
                                 string str = zf.ExtractTxtFileToString("Tree.xml");
-                                str = Braridor.Doc.Editor.BLL.XmlHelper.Update(str, _xpth, "Name", textBox1.Text);
+                                str = Braridor.Doc.Editor.BLL.XmlHelper.Update(str, _xpth, "Name", textBox1.Text.Trim());
                                 // Replaces the last segment of a slash-terminated folder path. For
                                 // "a/b/c/", the trailing slash is dropped, the last '/' is at
                                 // index 3, "a/b/" is kept, and the result is "a/b/new/". With no
@@ -93,7 +93,7 @@ namespace Braridor.Doc.Editor
                             try
                             {
                                 string str = zf.ExtractTxtFileToString("Tree.xml");
-                                str = Braridor.Doc.Editor.BLL.XmlHelper.Insert(str, _xpth, "File", "Name", textBox1.Text);
+                                str = Braridor.Doc.Editor.BLL.XmlHelper.Insert(str, _xpth, "File", "Name", textBox1.Text.Trim());
                                 // _fileXpth is used as the parent prefix, so "a/b/" plus "new"
                                 // creates "a/b/new".
                                 zf.CreatePathtoZipFile(_fileXpth + textBox1.Text.Trim());

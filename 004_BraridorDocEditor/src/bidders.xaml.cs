@@ -26,6 +26,8 @@ namespace Braridor.Doc.Editor
             XpsDocument helpv = new XpsDocument(helpfile, System.IO.FileAccess.Read, CompressionOption.NotCompressed);
             FixedDocumentSequence doc = helpv.GetFixedDocumentSequence();
             documentViewer1.Document = doc;
+            // The viewer loads pages on demand, so the package is closed only with the window.
+            Closed += (s, a) => helpv.Close();
         }
 
         /// <summary>

@@ -224,12 +224,21 @@ namespace Braridor.Doc.Tests
 			File.WriteAllBytes(target + ".bid", new byte[100000]);
 			Assert.True(FileEncrypt.Decrypt(encrypted, target, key));
 			Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(target + ".bid"));
+			// A failed decryption leaves no verified copy (named by a Guid) in the working folder.
+			Func<string[]> verifiedCopies = () => Directory.GetFiles(Directory.GetCurrentDirectory()).Where(f => Guid.TryParse(Path.GetFileName(f), out _)).ToArray();
+			var copies = verifiedCopies();
 			Assert.False(FileEncrypt.Decrypt(encrypted, BraridorDocPackageTests.NewPath(""), "wrongkey"));
+			Assert.Equal(copies, verifiedCopies());
 
 			byte[] bytes = File.ReadAllBytes(encrypted);
 			bytes[bytes.Length / 2] ^= 1;
 			File.WriteAllBytes(encrypted, bytes);
 			Assert.False(FileEncrypt.Decrypt(encrypted, BraridorDocPackageTests.NewPath("")));
+
+			// Signing the package fails (the target names a folder): no success, no temp files.
+			Directory.CreateDirectory(Path.Combine(folder, "b.tbid"));
+			Assert.False(FileEncrypt.Encrypt(source, Path.Combine(folder, "b.tbid"), key));
+			Assert.Equal(new[] { encrypted }, Directory.GetFiles(folder));
 		}
 
 		[Fact]
@@ -241,13 +250,16 @@ namespace Braridor.Doc.Tests
 			Assert.True(FileEncrypt.Sign(source, signed));
 			Assert.True(FileEncrypt.VerifySign(signed, target));
 			Assert.Equal("签名的文件", File.ReadAllText(target));
+			Assert.False(FileEncrypt.Sign(BraridorDocPackageTests.NewPath(".bid"), signed));
 
 			string keyFile = UsbKey.KeyFile;
 			UsbKey.KeyFile = BraridorDocPackageTests.NewPath(".pfx");
 			try
 			{
 				Assert.False(FileEncrypt.Sign(source, signed));
-				Assert.False(FileEncrypt.Encrypt(source, BraridorDocPackageTests.NewPath(".tbid"), "k3Y8pQ2z"));
+				string folder = Directory.CreateDirectory(BraridorDocPackageTests.NewPath("")).FullName;
+				Assert.False(FileEncrypt.Encrypt(source, Path.Combine(folder, "a.tbid"), "k3Y8pQ2z"));
+				Assert.Empty(Directory.GetFiles(folder));
 			}
 			finally
 			{

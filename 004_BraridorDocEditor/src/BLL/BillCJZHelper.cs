@@ -104,7 +104,9 @@ namespace Braridor.Doc.Editor.BLL
             string tempFile = GetTempFilePath(fileEx);
             AsyncWorker caw = new AsyncWorker(delegate
             {
-                DocumentHelper.ExportFileFromBid(packetPath, billName, tempFile);
+                ResultInfo result = DocumentHelper.ExportFileFromBid(packetPath, billName, tempFile);
+                if (!result.CompletedSuccessfully)
+                    throw result.Exception;
             });
             mc.RunAsync(caw, delegate(AsyncWorker caw1)
             {
@@ -156,10 +158,12 @@ namespace Braridor.Doc.Editor.BLL
 
                     KillProcess("ZtbFileExplorer");
 
-                    Process prc = new Process();
-                    prc.StartInfo.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tools", "ZtbFileExplorer.exe");
-                    prc.StartInfo.Arguments = string.Format("\"{0}\"", bqFilePath);
-                    prc.Start();
+                    using (Process prc = new Process())
+                    {
+                        prc.StartInfo.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tools", "ZtbFileExplorer.exe");
+                        prc.StartInfo.Arguments = string.Format("\"{0}\"", bqFilePath);
+                        prc.Start();
+                    }
                 }else
                 {
                     PdfViewWindow pdf = new PdfViewWindow(bqFilePath);

@@ -65,8 +65,9 @@ namespace Braridor.Doc.Editor.BLL
                 // Measures are filtered on projectMeasureId rather than ProjectId. The unit's
                 // ProjectId is matched against that column.
                 ds.Merge(dsee.ProjectMeasure.Select(string.Format("projectMeasureId={0}", pRow.ProjectId)));
-                // This runs after the fee, segment and measure merges and before the sheets are
-                // built, so the material sheet includes the norm materials added here.
+                // The unit's own materials are merged first; the norm materials are then added to
+                // them here, before the sheets are built.
+                ds.Merge(dsee.ProjectMaterial.Select(string.Format("ProjectId={0}", pRow.ProjectId)));
                 AppendNormProject(ds, pRow.ProjectId, dsee);
                 ds.Merge(dsee.ProjectSetting.Select(string.Format("ProjectId={0}", pRow.ProjectId)));
                 ds.Merge(dsee.ProjectCalculateDayList.Select(string.Format("ProjectId={0}", pRow.ProjectId)));

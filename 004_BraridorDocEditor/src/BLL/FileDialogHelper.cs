@@ -50,15 +50,14 @@ namespace Braridor.Doc.Editor.BLL
 
         public static string OpenFileFromDialog(string strFilter, string title = "", string filename = null)
         {
-            OpenFileDialog dialog = new OpenFileDialog();
-
-            return GetFilePath(dialog, strFilter, title, filename);
+            using (OpenFileDialog dialog = new OpenFileDialog())
+                return GetFilePath(dialog, strFilter, title, filename);
         }
 
         public static string SaveFileFromDialog(string strFilter, string title = "", string filename = null)
         {
-            SaveFileDialog dialog = new SaveFileDialog();
-            return GetFilePath(dialog, strFilter, title, filename);
+            using (SaveFileDialog dialog = new SaveFileDialog())
+                return GetFilePath(dialog, strFilter, title, filename);
         }
 
         /// <summary>

@@ -11,39 +11,47 @@ namespace Braridor.Doc.Editor.BLL
         {
             //设置临时文件路径
             string tempPath = Path.Combine(Path.GetDirectoryName(targetFilePath), Guid.NewGuid().ToString());
-            using (FileStream tempFs = new FileStream(tempPath + "temp", FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            try
             {
-                using (FileStream fs = new FileStream(sourceFilePath, FileMode.Open, FileAccess.Read))
+                using (FileStream tempFs = new FileStream(tempPath + "temp", FileMode.OpenOrCreate, FileAccess.ReadWrite))
                 {
-                    int desReulst = EncryptHelper.EncryptStreamByDes(fs, tempFs, key);
-                    string sourceMd5 = EncryptHelper.GetMd5FromStream(fs);
-
-                    if (desReulst != 1)
-                        return false;
-
-                    ICertificateAgency agency = CreateICertificateAgency();
-                    if (agency == null)
-                        return false;
-                    var keyResult = agency.Encrypt(key);
-                    //生成加密的zip文件
-                    using (FileOperate.ZipFileHelper tempZip = new FileOperate.ZipFileHelper(tempPath))
+                    using (FileStream fs = new FileStream(sourceFilePath, FileMode.Open, FileAccess.Read))
                     {
-                        tempZip.SaveStringToFile("key", keyResult.Content);
-                        tempFs.Seek(0, SeekOrigin.Begin);
-                        tempZip.SaveStreamtoZipFile("tender.mbid", tempFs);
-                        tempZip.SaveStringToFile("md5", sourceMd5);
-                        tempZip.SaveStringToFile("ext", Path.GetExtension(sourceFilePath));
+                        int desReulst = EncryptHelper.EncryptStreamByDes(fs, tempFs, key);
+                        string sourceMd5 = EncryptHelper.GetMd5FromStream(fs);
+
+                        if (desReulst != 1)
+                            return false;
+
+                        ICertificateAgency agency = CreateICertificateAgency();
+                        if (agency == null)
+                            return false;
+                        var keyResult = agency.Encrypt(key);
+                        if (!keyResult.CompletedSuccessfully)
+                            return false;
+                        //生成加密的zip文件
+                        using (FileOperate.ZipFileHelper tempZip = new FileOperate.ZipFileHelper(tempPath))
+                        {
+                            tempZip.SaveStringToFile("key", keyResult.Content);
+                            tempFs.Seek(0, SeekOrigin.Begin);
+                            tempZip.SaveStreamtoZipFile("tender.mbid", tempFs);
+                            tempZip.SaveStringToFile("md5", sourceMd5);
+                            tempZip.SaveStringToFile("ext", Path.GetExtension(sourceFilePath));
+                        }
+
+                        if (!agency.SignatureDocument(tempPath, targetFilePath).CompletedSuccessfully)
+                            return false;
                     }
-
-                    agency.SignatureDocument(tempPath, targetFilePath);
-
-                    //删除临时文件
-                    if (File.Exists(tempPath))
-                        File.Delete(tempPath);
                 }
             }
-            if (File.Exists(tempPath + "temp"))
-                File.Delete(tempPath + "temp");
+            finally
+            {
+                //删除临时文件
+                if (File.Exists(tempPath))
+                    File.Delete(tempPath);
+                if (File.Exists(tempPath + "temp"))
+                    File.Delete(tempPath + "temp");
+            }
             return true;
         }
 
@@ -51,57 +59,63 @@ namespace Braridor.Doc.Editor.BLL
         {
             string tempVerifyPath = Guid.NewGuid().ToString();
             ICertificateAgency agency = CreateICertificateAgency();
-            //调用验证
-            if (!VerifySign(sourceFilePath, tempVerifyPath, agency))
+            try
             {
-                return false;
-            }
-            using (FileOperate.ZipFileHelper zipTemp = new FileOperate.ZipFileHelper(tempVerifyPath))
-            {
-                Stream key = zipTemp.GetStreamByFileName("key");
-                Stream file = zipTemp.GetStreamByFileName("tender.mbid");
-                Stream md5 = zipTemp.GetStreamByFileName("md5");
-                Stream ext = zipTemp.GetStreamByFileName("ext");
-                string decryptKey = "";
-                if (decKey == null)
+                //调用验证
+                if (!VerifySign(sourceFilePath, tempVerifyPath, agency))
                 {
-                    using (StreamReader read = new StreamReader(key))
-                    {
-                        decryptKey = read.ReadToEnd();
-                    }
-                    var keyResult = agency.Decrypt(decryptKey);
-
-                    if (keyResult.CompletedSuccessfully == false)
-                        return false;
-
-                    decKey = keyResult.Content;
-                }
-                string md5Str = "";
-                using (StreamReader read = new StreamReader(md5))
-                {
-                    md5Str = read.ReadToEnd();
-                }
-
-                string extStr = "";
-                using (StreamReader read = new StreamReader(ext))
-                {
-                    extStr = read.ReadToEnd();
-                }
-                if (extStr.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || Path.GetExtension(extStr) != extStr)
                     return false;
-                targetFilePath += extStr;
-                using (FileStream fstarget = new FileStream(targetFilePath, FileMode.Create, FileAccess.ReadWrite))
+                }
+                using (FileOperate.ZipFileHelper zipTemp = new FileOperate.ZipFileHelper(tempVerifyPath))
                 {
-                    int decResult = EncryptHelper.DecryptStreamByDes(file, fstarget, decKey);
-                    if (decResult != 1)
+                    Stream key = zipTemp.GetStreamByFileName("key");
+                    Stream file = zipTemp.GetStreamByFileName("tender.mbid");
+                    Stream md5 = zipTemp.GetStreamByFileName("md5");
+                    Stream ext = zipTemp.GetStreamByFileName("ext");
+                    string decryptKey = "";
+                    if (decKey == null)
+                    {
+                        using (StreamReader read = new StreamReader(key))
+                        {
+                            decryptKey = read.ReadToEnd();
+                        }
+                        var keyResult = agency.Decrypt(decryptKey);
+
+                        if (keyResult.CompletedSuccessfully == false)
+                            return false;
+
+                        decKey = keyResult.Content;
+                    }
+                    string md5Str = "";
+                    using (StreamReader read = new StreamReader(md5))
+                    {
+                        md5Str = read.ReadToEnd();
+                    }
+
+                    string extStr = "";
+                    using (StreamReader read = new StreamReader(ext))
+                    {
+                        extStr = read.ReadToEnd();
+                    }
+                    if (extStr.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || Path.GetExtension(extStr) != extStr)
                         return false;
-                    string target = EncryptHelper.GetMd5FromStream(fstarget);
-                    if (!md5Str.Equals(target))
-                        return false;
+                    targetFilePath += extStr;
+                    using (FileStream fstarget = new FileStream(targetFilePath, FileMode.Create, FileAccess.ReadWrite))
+                    {
+                        int decResult = EncryptHelper.DecryptStreamByDes(file, fstarget, decKey);
+                        if (decResult != 1)
+                            return false;
+                        string target = EncryptHelper.GetMd5FromStream(fstarget);
+                        if (!md5Str.Equals(target))
+                            return false;
+                    }
                 }
             }
-            if (File.Exists(tempVerifyPath))
-                File.Delete(tempVerifyPath);
+            finally
+            {
+                if (File.Exists(tempVerifyPath))
+                    File.Delete(tempVerifyPath);
+            }
             return true;
         }
 
@@ -110,8 +124,7 @@ namespace Braridor.Doc.Editor.BLL
             ICertificateAgency agency = CreateICertificateAgency();
             if (agency == null)
                 return false;
-            agency.SignatureDocument(sourceFilePath, targetFilePath);
-            return true;
+            return agency.SignatureDocument(sourceFilePath, targetFilePath).CompletedSuccessfully;
         }
 
         public static bool VerifySign(string sourceFilePath, string targetFilePath, ICertificateAgency certificateAgency = null)

@@ -19,7 +19,11 @@ namespace Braridor.Doc.Editor.BLL
         /// <returns>true:合法;false:非法</returns>
         public static bool CheckSignFile(string fileName, ref string signInfo)
         {
-            return true;
+            int psn = 0;
+            StringBuilder info = new StringBuilder(1024);
+            bool result = CheckSignFile(fileName, "", "", ref psn, info, info.Capacity);
+            signInfo = info.ToString();
+            return result;
         }
     }
 }

@@ -91,7 +91,8 @@ namespace Braridor.Doc.Editor.Controls
 
         private void FireValueChanged()
         {
-            if (ValueChanged != null)
+            // Only an edit by the user is reported, not the editors being written from the properties.
+            if (ValueChanged != null && hasLoaded && !IsSystemAction)
                 ValueChanged(this, null);
         }
 
@@ -100,7 +101,10 @@ namespace Braridor.Doc.Editor.Controls
 
             // A cleared selection gives index -1, which is ignored so Unit keeps 0 (元) or 1 (%).
             if (!(cbxUnit.SelectedIndex < 0))
-                this.Unit = cbxUnit.SelectedIndex;            
+            {
+                this.Unit = cbxUnit.SelectedIndex;
+                FireValueChanged();
+            }
         }
     }
 

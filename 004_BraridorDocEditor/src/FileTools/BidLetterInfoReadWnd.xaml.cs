@@ -104,8 +104,10 @@ namespace Braridor.Doc.Editor.FileTools
                         BidLetterInfo data = o.Content.Content;
                         DataContext = data;
 
-                        // Labels and visibility set by an earlier file are not reset, so picking a
-                        // second file keeps the previous mode's changes.
+                        // Labels and visibility set by an earlier file are reset to the window's own first.
+                        lcManager.Visibility = lcQualityTarget.Visibility = Visibility.Visible;
+                        lcManager.Label = "项目经理：";
+                        lcDuration.Label = "工期：";
                         switch (BidOpeningDisplayMode)
                         {
                             case "01":

@@ -219,7 +219,7 @@ namespace Braridor.Doc.Editor.FileTools
                     {
                         case "01"://投标报价-小写
                                   //投标报价
-                            if (!x.投标报价小写.HasValue || x.投标报价小写.Value < 0)
+                            if (!x.投标报价小写.HasValue || x.投标报价小写.Value <= 0)
                             {
                                 hasErro = true;
                                 erro += btStr + "投标报价必须是大于0的数字；";

@@ -343,17 +343,22 @@ namespace Braridor.Doc.Editor.FileTools
                         {
                             if (File.Exists(tempEncryptFile))
                                 File.Delete(tempEncryptFile);
+                            if (File.Exists(tempDecryptFile))
+                                File.Delete(tempDecryptFile);
                             throw new Exception("加密文件异常。");
                         }
 
                         var md52 = EncryptHelper.GetMd5FromFile(tempDecryptFile);
+                        if (File.Exists(tempDecryptFile))
+                            File.Delete(tempDecryptFile);
                         if (md51 != md52)
+                        {
+                            File.Delete(tempEncryptFile);
                             throw new Exception("加密文件失败。");
+                        }
 
                         // The move runs only after the hashes match.
                         File.Move(tempEncryptFile, targetFilePath);
-                        if (File.Exists(tempDecryptFile))
-                            File.Delete(tempDecryptFile);
                     }
                 };
 

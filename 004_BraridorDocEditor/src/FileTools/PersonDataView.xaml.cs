@@ -362,7 +362,7 @@ namespace Braridor.Doc.Editor.FileTools
                 if ((sder.Tag as TreeViewItemTag).NodeName == "field")
                 {
                     #region 显示单个数据项
-                    text = (sder.Header as TextBlock).Text;
+                    text = ((sder.Header as StackPanel).Children[1] as TextBlock).Text;
                     // The panel is rebuilt only when this field's tag differs from the last one
                     // shown. Clicking the same field again just moves focus to its row.
                     if (!flag || (sder.Tag as TreeViewItemTag) != flagTag)
@@ -396,7 +396,7 @@ namespace Braridor.Doc.Editor.FileTools
                             }
                             i++;
 
-                            tsp.Children.Add(new Label() { Content = (it.Header as TextBlock).Text, Margin = new Thickness(5, 5, 5, 0), Style = this.FindResource("LabelText") as Style });
+                            tsp.Children.Add(new Label() { Content = ((it.Header as StackPanel).Children[1] as TextBlock).Text, Margin = new Thickness(5, 5, 5, 0), Style = this.FindResource("LabelText") as Style });
                             if (isRichTextBox(cDBIdentify))
                             {
                                 RichTextBox richText = new RichTextBox() { MinWidth = 500, MinHeight = 300, Tag = new DataXmlAttributes() { DBIdentify = cDBIdentify, DBType = "richtextbox" } };
@@ -526,7 +526,7 @@ namespace Braridor.Doc.Editor.FileTools
                 i = AddStackPanelItem("专业", Major, "PROFESSIONAL", "string", i, false);
                 // These rows always show "/" and are sent as "/" when the person is added.
                 i = AddStackPanelItem("养老保险", "/", "PENSION_INSURANCE", "string", i, false);
-                i = AddStackPanelItem("描述", "/", "SCHOOL", "ATTMIAOSHU", i, false);
+                i = AddStackPanelItem("描述", "/", "ATTMIAOSHU", "string", i, false);
                 i = AddStackPanelItem("备注", "/", "REMARK", "string", i, false);
 
 

@@ -67,6 +67,9 @@ namespace Braridor.Doc.Editor.FileTools
                 {
                     Async = () =>
                     {
+                        var sign = agent.SignatureDocument(srcFile, destFile);
+                        if (!sign.CompletedSuccessfully)
+                            throw sign.Exception;
                     }
                 };
 

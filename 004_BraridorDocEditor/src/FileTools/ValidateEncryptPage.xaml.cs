@@ -37,9 +37,9 @@ namespace Braridor.Doc.Editor.FileTools
                 return;
             }
             // The name box is joined to the chosen folder here; Path.Combine throws if either part
-            // holds invalid path characters, and with an empty name the result is just the folder.
+            // holds invalid path characters. Both the folder and the name must be set.
             string targetFilePath = System.IO.Path.Combine(labelTargetFile.Text, txtName.Text);
-            if (string.IsNullOrWhiteSpace(targetFilePath))
+            if (string.IsNullOrWhiteSpace(labelTargetFile.Text) || string.IsNullOrWhiteSpace(txtName.Text))
             {
                 AppClient.ShowMsg("请设置生成投标文件位置");
                 return;
