@@ -123,9 +123,9 @@ namespace Bid.Library.Configuration
 			}
 		}
 
-		public static Binding GetBinding(BindingType bingingType)
+		public static Binding GetBinding(BindingType bindingType)
 		{
-			switch (bingingType)
+			switch (bindingType)
 			{
 				case BindingType.DefaultBinding:
 					return BindingManager.DefaultBinding;
