@@ -159,18 +159,15 @@ namespace NavTreeView.Model
         /// <returns>bool</returns>
         private bool GetChildrenItem(IEnumerable<NavTreeItem> items,NavTreeItem targetItem)
         {
-            NavTreeItem item;
             // Siblings are checked before descending, so a match at the current level is found
             // without walking any subtree.
-            foreach (var i in items)
+            foreach (var item in items)
             {
-                item = i;
                 if (item == targetItem)
                     return true;
             }
-            foreach (var i in items)
+            foreach (var item in items)
             {
-                item = i;
                 // Nodes with a null or empty SubList are leaves and are not descended into.
                 if (item.SubList != null && item.SubList.Count > 0)
                 {

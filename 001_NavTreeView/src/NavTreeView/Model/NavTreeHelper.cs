@@ -12,7 +12,7 @@ namespace NavTreeView.Model
     /// </summary>
     public class NavTreeHelper
     {
-        public Assembly assmbly;
+        public Assembly assembly;
 
         /// <summary>
         /// Maps an item Id to whether its next ShowPage should refresh. A flag is used once and
@@ -22,9 +22,9 @@ namespace NavTreeView.Model
 
         public NavTreeHelper()
         { }
-        public NavTreeHelper(Assembly assmbly)
+        public NavTreeHelper(Assembly assembly)
         {
-            this.assmbly = assmbly;
+            this.assembly = assembly;
         }
         /// <summary>
         /// 打开页面
@@ -33,7 +33,7 @@ namespace NavTreeView.Model
         public void ShowPage(NavTreeItem item)
         {
             // Returns the page cached in the item. The page is created only on the first call.
-            PageBase page = item.GetPage(assmbly);
+            PageBase page = item.GetPage(assembly);
             if (page != null)
             {
                 page.Options.Header = item.Text;

@@ -21,7 +21,7 @@ namespace NavTreeView.Model
         /// <summary>
         /// When set, this assembly takes precedence over the one passed to GetPage.
         /// </summary>
-        public Assembly assmbly;
+        public Assembly assembly;
         private Guid id;
 
         public NavTreeItem()
@@ -85,9 +85,9 @@ namespace NavTreeView.Model
         {
             Assembly assemb;
             // The item's own assembly wins; the argument is only a fallback.
-            if (this.assmbly != null)
+            if (this.assembly != null)
             {
-                assemb = this.assmbly;
+                assemb = this.assembly;
             }
             else
             {

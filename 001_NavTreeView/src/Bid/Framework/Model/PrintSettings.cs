@@ -15,7 +15,7 @@ namespace Bid.Framework.Model
 
         public PaperKind PaperKind { get; set; }
 
-        public bool IsLandspace { get; set; }
+        public bool IsLandscape { get; set; }
 
         /// <summary>
         /// Margins in hundredths of an inch.

@@ -117,7 +117,7 @@ namespace Bid.Framework.Xpf {
             // Without settings, no paper size, orientation or margins are applied here.
             if (this.printSetting != null) {
                 link.PaperKind = printSetting.PaperKind;
-                link.Landscape = printSetting.IsLandspace;
+                link.Landscape = printSetting.IsLandscape;
                 link.Margins = printSetting.PaperMargins;
             }
 
@@ -134,7 +134,6 @@ namespace Bid.Framework.Xpf {
         public PrintWindow(TableView view, PrintInfo pinfo, PrintSettings settings) {            
             this.printSetting = settings;
             printView = view;
-            printInfo = new PrintInfo();
             printInfo = pinfo;
             IsVisibleBottom = false;
             InitializeComponent();
@@ -146,7 +145,6 @@ namespace Bid.Framework.Xpf {
         /// <param name="view">打印的TableView</param>
         public PrintWindow(TableView view, PrintInfo pinfo) {
             printView = view;
-            printInfo = new PrintInfo();
             printInfo = pinfo;
             IsVisibleBottom = false;
             InitializeComponent();
