@@ -2,7 +2,6 @@ namespace App.Module
 {
     using System;
     using System.Windows;
-    using System.Windows.Controls;
 
     public partial class ExceptionReleaseDialog : Window
     {
@@ -11,7 +10,7 @@ namespace App.Module
         /// </summary>
         public ExceptionReleaseDialog()
         {
-              InitializeComponent();
+            InitializeComponent();
         }
 
         public ExceptionReleaseDialog(Exception e)
