@@ -120,7 +120,6 @@ namespace Braridor.Doc.Editor.BLL
         }
         public static OperResult ExportTendererBill(string packetPath, string targetPath)
         {
-            string tendererFileName = _tendererFileName;
             OperResult result = new OperResult();
             try
             {
@@ -173,7 +172,7 @@ namespace Braridor.Doc.Editor.BLL
             }
             catch (Exception ex)
             {
-                throw new Exception(ex.Message.ToString());
+                throw new Exception(ex.Message);
             }
         }
         /// <summary>

@@ -77,7 +77,7 @@ namespace Braridor.Doc.Editor.BLL
 
         private XmlNode FindField(XmlDocument xmlDoc, string xPath)
         {
-            List<string> list = xPath.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList(); ;
+            List<string> list = xPath.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             XmlNode currentNode = xmlDoc.SelectSingleNode("/body");
             // Every segment but the last names a group under /body, and the last names a field.
             // "/A/B" looks up group A, then field B inside it.

@@ -90,8 +90,8 @@ namespace Braridor.Doc.Editor.BLL
                 // The running counter puts a unique prefix on each unit project. Two units with
                 // the same name then still get different table names. DataSet.Tables.Add throws on
                 // a duplicate name, so the counter prevents that.
-                int strName = i++;
-                GetTable(strName.ToString() + projectName + "_" + pRow.Name, ds);
+                int tableIndex = i++;
+                GetTable(tableIndex.ToString() + projectName + "_" + pRow.Name, ds);
             }
             else//如果还有子节点  就继续循环
             {
@@ -768,7 +768,7 @@ namespace Braridor.Doc.Editor.BLL
                 return;
             }
 
-            Microsoft.Office.Interop.Excel.Workbook wBook = xlApp.Workbooks.Add(Type.Missing); ; //创建工作簿（WorkBook：即Excel文件主体本身）
+            Microsoft.Office.Interop.Excel.Workbook wBook = xlApp.Workbooks.Add(Type.Missing); //创建工作簿（WorkBook：即Excel文件主体本身）
             // With DisplayAlerts off, SaveAs overwrites an existing file without asking.
             xlApp.DisplayAlerts = false;
             

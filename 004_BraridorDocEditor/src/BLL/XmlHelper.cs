@@ -40,18 +40,18 @@ namespace Braridor.Doc.Editor.BLL
         /// <summary> 
         /// 新增XML节点
         /// </summary> 
-        /// <param name="path">XML内容</param> 
+        /// <param name="xml">XML内容</param> 
         /// <param name="node">要添加节点的父节点</param> 
         /// <param name="element">添加的节点名称</param> 
         /// <param name="attribute">添加的属性名称(非必须，可以为空)</param> 
         /// <param name="value">添加的节点值或属性值</param>
-        public static string Insert(string path, string node, string element, string attribute, string value)
+        public static string Insert(string xml, string node, string element, string attribute, string value)
         {
             try
             {
                 XmlDocument document = new XmlDocument();
                 document.XmlResolver = null;
-                document.LoadXml(path);
+                document.LoadXml(xml);
                 XmlNode xNode = document.SelectSingleNode(node);
                 // With no element name, only an attribute is set on the selected node, and only
                 // when an attribute name is given; otherwise the XML returns unchanged.
@@ -85,17 +85,17 @@ namespace Braridor.Doc.Editor.BLL
         /// <summary> 
         /// 更新XML节点
         /// </summary> 
-        /// <param name="path">XML内容</param> 
+        /// <param name="xml">XML内容</param> 
         /// <param name="node">要修改的节点</param> 
         /// <param name="attribute">要更改的属性名称，非必须</param> 
         /// <param name="value">修改后的节点值或属性值</param> 
-        public static string Update(string path, string node, string attribute, string value)
+        public static string Update(string xml, string node, string attribute, string value)
         {
             try
             {
                 XmlDocument document = new XmlDocument();
                 document.XmlResolver = null;
-                document.LoadXml(path);
+                document.LoadXml(xml);
                 XmlNode xNode = document.SelectSingleNode(node);
                 // The cast fails for non-element nodes, which ends in the null result.
                 XmlElement xElem = (XmlElement)xNode;
@@ -116,16 +116,16 @@ namespace Braridor.Doc.Editor.BLL
         /// <summary> 
         /// 删除XML节点部分内容属性
         /// </summary> 
-        /// <param name="path">XML内容</param> 
+        /// <param name="xml">XML内容</param> 
         /// <param name="node">要删除的节点或属性</param> 
         /// <param name="attribute">要删除的属性名，为空时删除该节点</param> 
-        public static string Delete(string path, string node, string attribute)
+        public static string Delete(string xml, string node, string attribute)
         {
             try
             {
                 XmlDocument document = new XmlDocument();
                 document.XmlResolver = null;
-                document.LoadXml(path);
+                document.LoadXml(xml);
                 XmlNode xNode = document.SelectSingleNode(node);
                 XmlElement xElem = (XmlElement)xNode;
                 if (attribute.Equals(""))
