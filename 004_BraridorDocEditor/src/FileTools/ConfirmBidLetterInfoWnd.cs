@@ -15,7 +15,7 @@ namespace Braridor.Doc.Editor.FileTools
     public partial class ConfirmBidLetterInfoWnd : BidDXWindow
     {
         private BidLetterInfo data = null;
-        private string _tempFile = string.Empty;
+        private string _bidFile = string.Empty;
 
         private EnvelopeType _envelope = EnvelopeType.None;
         /// <summary>
@@ -24,7 +24,7 @@ namespace Braridor.Doc.Editor.FileTools
         public ConfirmBidLetterInfoWnd(string file, EnvelopeType envelope)
         {
             _envelope = envelope;
-            _tempFile = file;
+            _bidFile = file;
             InitializeComponent();
             this.Loaded += ConfirmBidLetterInfoWnd_Loaded;
         }
@@ -33,11 +33,11 @@ namespace Braridor.Doc.Editor.FileTools
         {
             // A missing file leaves the fields unbound and data null, so OK then closes with a
             // false result.
-            if (System.IO.File.Exists(_tempFile))
+            if (System.IO.File.Exists(_bidFile))
             {
                 if (_envelope == EnvelopeType.None)
                 {
-                    _envelope = DocumentHelper.GetEnvType(_tempFile);
+                    _envelope = DocumentHelper.GetEnvType(_bidFile);
                 }
 
                 // FirstEnvelope shows the non-price fields and hides the price; SecondEnvelope does the
@@ -57,7 +57,7 @@ namespace Braridor.Doc.Editor.FileTools
                     lcQualityTarget.Visibility = Visibility.Collapsed;
                 }
 
-                ReadLetter(_tempFile);
+                ReadLetter(_bidFile);
             }
         }
 

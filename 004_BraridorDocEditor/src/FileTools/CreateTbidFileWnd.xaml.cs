@@ -289,7 +289,7 @@ namespace Braridor.Doc.Editor.FileTools
             // 200 * 1024 * 1024 = 209,715,200 bytes.
             if (fileInfo.Length > 200 * 1024 * 1024)
             {
-                AppClient.ShowMsg(this, $"投标文件最大不能超过200M。", "用户提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                AppClient.ShowMsg(this, "投标文件最大不能超过200M。", "用户提示", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
 
@@ -373,9 +373,9 @@ namespace Braridor.Doc.Editor.FileTools
                 try
                 {
                     Directory.CreateDirectory(extractPath);
-                    using (ZipFileHelper fName = new ZipFileHelper(packagePath))
+                    using (ZipFileHelper zip = new ZipFileHelper(packagePath))
                     {
-                        fName.ExtractAllFile(extractPath);
+                        zip.ExtractAllFile(extractPath);
                     }
                 }
                 catch (Exception ex)
@@ -453,8 +453,8 @@ namespace Braridor.Doc.Editor.FileTools
                             }
                             // The edited XML must be saved into the copy before PrepareFile reads
                             // tempPath.
-                            string schema = SerializeHelper.SaveXmlFromObj(project);
-                            zipFile.SaveStringToFile("Tenderer_Project.xml", schema);
+                            string projectXml = SerializeHelper.SaveXmlFromObj(project);
+                            zipFile.SaveStringToFile("Tenderer_Project.xml", projectXml);
                             zipFile.Save();
                         }
 

@@ -111,10 +111,10 @@ namespace Braridor.Doc.Editor.FileTools
             else
             {
                 string zh = info.DepositAmountZh.Replace(" ", "").Replace("　", "");
-                decimal a = RMBChangeHelper.Format(zh);
-                decimal result1;
-                decimal.TryParse(info.DepositAmount, out result1);
-                if (!a.Equals(result1))
+                decimal zhAmount = RMBChangeHelper.Format(zh);
+                decimal depositAmount;
+                decimal.TryParse(info.DepositAmount, out depositAmount);
+                if (!zhAmount.Equals(depositAmount))
                     result += "投标函中保证金大小写不一至：大写:" + zh + " 小写：" + info.DepositAmount;
             }
             return result;
@@ -328,9 +328,9 @@ namespace Braridor.Doc.Editor.FileTools
                         // The output goes to a temp file first, so the target only appears after
                         // the round trip has been verified.
                         var tempEncryptFile = CacheHelper.GetTempFilePath();
-                        var result1 = Braridor.Doc.Helper.DocumentEncryptHelper.Encrypt(sourceFilePath, tempEncryptFile, key, AppClient.User.Dn);
-                        if (!result1.CompletedSuccessfully)
-                            throw result1.Exception;
+                        var encryptResult = Braridor.Doc.Helper.DocumentEncryptHelper.Encrypt(sourceFilePath, tempEncryptFile, key, AppClient.User.Dn);
+                        if (!encryptResult.CompletedSuccessfully)
+                            throw encryptResult.Exception;
 
                         //暂时使用当前算法进行解密验证，解密效率较低
                         var md51 = EncryptHelper.GetMd5FromFile(sourceFilePath);
@@ -338,8 +338,8 @@ namespace Braridor.Doc.Editor.FileTools
                         var tempDecryptFile = CacheHelper.GetTempFilePath();
                         // The encrypted temp file is decrypted and its MD5 compared with the
                         // source's. Any mismatch throws, and the worker reports failure.
-                        var result2 = Braridor.Doc.Helper.DocumentEncryptHelper.Decrypt(tempEncryptFile, tempDecryptFile, null);
-                        if (!result2.CompletedSuccessfully)
+                        var decryptResult = Braridor.Doc.Helper.DocumentEncryptHelper.Decrypt(tempEncryptFile, tempDecryptFile, null);
+                        if (!decryptResult.CompletedSuccessfully)
                         {
                             if (File.Exists(tempEncryptFile))
                                 File.Delete(tempEncryptFile);

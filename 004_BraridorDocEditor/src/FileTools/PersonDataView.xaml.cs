@@ -180,7 +180,7 @@ namespace Braridor.Doc.Editor.FileTools
         /// <param name="FatherItem"></param>
         private void ForChildNode(XmlNode item, TreeViewItem FatherItem)
         {
-            TreeViewItem treeviewitem = new TreeViewItem();
+            TreeViewItem treeviewitem;
             // The "投标文件" group gets no node of its own, so its children attach to the given
             // parent.
             if (item.Attributes["cnname"].Value == "投标文件")
@@ -740,7 +740,7 @@ namespace Braridor.Doc.Editor.FileTools
                             // For rich text the value is the stored key kept in the read-only
                             // TextBox at Children[2].
                             string value = ((ui as StackPanel).Children[2] as TextBox).Text;
-                            string dbtype = attr.DBType.ToString();
+                            string dbtype = attr.DBType;
 
                             XPathValue xv = new XPathValue() { XPath = xpath, Value = value, Explain = dbtype };
 
@@ -755,7 +755,7 @@ namespace Braridor.Doc.Editor.FileTools
 
                             string xpath = tag.XPath + "/" + attr.DBIdentify;
                             string value = tb.Text;
-                            string dbtype = attr.DBType.ToString();
+                            string dbtype = attr.DBType;
 
                             XPathValue xv = new XPathValue() { XPath = xpath, Value = value, Explain = dbtype };
 
@@ -782,7 +782,7 @@ namespace Braridor.Doc.Editor.FileTools
 
                             string xpath = tag.XPath + "/" + attr.DBIdentify;
                             string value = tb.Text;
-                            string dbtype = attr.DBType.ToString();
+                            string dbtype = attr.DBType;
                             if (dbtype == "datetime")
                             {
                                 DateTime time;
@@ -807,7 +807,7 @@ namespace Braridor.Doc.Editor.FileTools
 
                             string xpath = tag.XPath + "/" + attr.DBIdentify;
                             string value = (((ui as StackPanel).Children[2] as TextBox).Text);
-                            string dbtype = attr.DBType.ToString();
+                            string dbtype = attr.DBType;
                             tenderEditor.SetUiRichTextBoxPathValue(tag.XPath, value, da);
 
                         }
@@ -848,7 +848,7 @@ namespace Braridor.Doc.Editor.FileTools
                         string xpath = "/TENDERER_DOCUMENT" + tag.XPath + "/" + attr.DBIdentify;
                         string xpath2 = "/TENDERER_DOCUMENT" + "/TECHNICAL_LEADER" +  "/" + attr.DBIdentify;
                         string value = tb.Text;
-                        string dbtype = attr.DBType.ToString();
+                        string dbtype = attr.DBType;
 
                         XPathValue xv = new XPathValue() { XPath = xpath, Value = value, Explain = dbtype };
                         lov.Add(xv);
@@ -863,7 +863,7 @@ namespace Braridor.Doc.Editor.FileTools
                         string xpath = "/TENDERER_DOCUMENT" + tag.XPath + "/" + attr.DBIdentify;
                         string xpath2 = "/TENDERER_DOCUMENT" + "/TECHNICAL_LEADER" + "/" + attr.DBIdentify;
                         string value = tb.Text;
-                        string dbtype = attr.DBType.ToString();
+                        string dbtype = attr.DBType;
 
                         XPathValue xv = new XPathValue() { XPath = xpath, Value = value, Explain = dbtype };
                         lov.Add(xv);

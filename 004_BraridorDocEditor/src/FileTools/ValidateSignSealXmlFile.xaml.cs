@@ -11,10 +11,6 @@ namespace Braridor.Doc.Editor.FileTools
     public partial class ValidateSignSealXmlFile : Window
     {
 
-        /// <summary>
-        /// DragMove throws when the left mouse button is no longer pressed; the empty catch drops
-        /// that exception so a quick click does nothing.
-        /// </summary>
         public ValidateSignSealXmlFile()
         {
             InitializeComponent();
@@ -24,6 +20,10 @@ namespace Braridor.Doc.Editor.FileTools
         {
             this.Close();
         }
+        /// <summary>
+        /// DragMove throws when the left mouse button is no longer pressed; the empty catch drops
+        /// that exception so a quick click does nothing.
+        /// </summary>
         private void DragWindow(object sender, MouseButtonEventArgs e)
         {
             try
