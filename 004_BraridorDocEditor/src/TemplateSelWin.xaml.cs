@@ -1,5 +1,3 @@
-#pragma warning disable 1591
-
 using System;
 using System.IO;
 
@@ -8,7 +6,7 @@ namespace Braridor.Doc.Editor {
     /// <summary>
     /// TemplateSelWin
     /// </summary>
-    public partial class TemplateSelWin : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
+    public partial class TemplateSelWin : Bid.Controls.Xpf.BidDXWindow {
         
         /// <summary>
         /// 源文件
@@ -80,10 +78,10 @@ namespace Braridor.Doc.Editor {
 
         private void button4_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            var sourefile = Braridor.Doc.Editor.BLL.FileDialogHelper.SaveFileFromDialog(@"All files (*.*)|*.*|bid files (*.bid)|*.bid", "新建投标文件", null);
-            if (!string.IsNullOrWhiteSpace(sourefile))
+            var destFile = Braridor.Doc.Editor.BLL.FileDialogHelper.SaveFileFromDialog(@"All files (*.*)|*.*|bid files (*.bid)|*.bid", "新建投标文件", null);
+            if (!string.IsNullOrWhiteSpace(destFile))
             {
-                labelDestFile.Text = sourefile;
+                labelDestFile.Text = destFile;
 
             }
         }
@@ -204,13 +202,11 @@ namespace Braridor.Doc.Editor {
 
         private void btnSelect_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            var sourefile = Braridor.Doc.Editor.BLL.FileDialogHelper.SaveFileFromDialog(@"All files (*.*)|*.*|bid files (*.bid)|*.bid", "新建投标文件", null);
-            if (!string.IsNullOrWhiteSpace(sourefile))
+            var destFile = Braridor.Doc.Editor.BLL.FileDialogHelper.SaveFileFromDialog(@"All files (*.*)|*.*|bid files (*.bid)|*.bid", "新建投标文件", null);
+            if (!string.IsNullOrWhiteSpace(destFile))
             {
-                txtTbidPath.Text = sourefile;
+                txtTbidPath.Text = destFile;
             }
         }
     }
 }
-
-#pragma warning restore 1591

@@ -1,11 +1,9 @@
-#pragma warning disable 1591
-
 namespace Braridor.Doc.Editor {
     
     /// <summary>
     /// ViewTendereeBillWnd
     /// </summary>
-    public partial class ViewTendereeBillWnd : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
+    public partial class ViewTendereeBillWnd : Bid.Controls.Xpf.BidDXWindow {
         
         private string _packetPath = "";
 
@@ -48,7 +46,6 @@ namespace Braridor.Doc.Editor {
             else
             {
 
-                var oldPath = chap.BqPath;
                 //导出
                 var d =  new  Microsoft.Win32.SaveFileDialog();
                 var bqType = Braridor.Doc.Helper.DocumentHelper.GetPackageBqType(_packetPath);
@@ -109,5 +106,3 @@ namespace Braridor.Doc.Editor {
         }
     }
 }
-
-#pragma warning restore 1591

@@ -1,11 +1,9 @@
-#pragma warning disable 1591
-
 namespace Braridor.Doc.Editor {
     
     /// <summary>
     /// WinUpdateLoading
     /// </summary>
-    public partial class WinUpdateLoading : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class WinUpdateLoading : System.Windows.Window {
         
         /// <summary>
         /// 是否需要升级
@@ -51,5 +49,3 @@ namespace Braridor.Doc.Editor {
         }
     }
 }
-
-#pragma warning restore 1591
