@@ -195,16 +195,16 @@ namespace Braridor.Doc.Editor
             }
         }
 
-        private SettingInfo GetEvalDetailItem(SettingInfo eval1)
+        private SettingInfo GetEvalDetailItem(SettingInfo parentItem)
         {
             // Factor numbers are counted per parent: one past the largest sibling Index, or 1 when
             // the parent has no factors yet. A parent with factors 1 and 3 gets 4.
-            var childList = _lst.Where(item => item.ParentId == eval1.Id).ToList();
+            var childList = _lst.Where(item => item.ParentId == parentItem.Id).ToList();
             int index = 1;
             if (childList.Count > 0)
                 index = childList.Max(item => item.Index) + 1;
 
-            SettingInfo eval2C = new SettingInfo()
+            SettingInfo detailItem = new SettingInfo()
             {
                 Index = index,
                 Data = new 评审项评审项明细()
@@ -216,14 +216,14 @@ namespace Braridor.Doc.Editor
                 Setting = SettingType.EvalmethodDetail,
                 Name = "评审因素",
                 Id = Guid.NewGuid(),
-                ParentId = eval1.Id
+                ParentId = parentItem.Id
             };
-            return eval2C;
+            return detailItem;
         }
 
         private SettingInfo GetEvalEmptyItem(int index, string title = "评审标准")
         {
-            SettingInfo eval2 = new SettingInfo()
+            SettingInfo evalItem = new SettingInfo()
             {
                 Index = index,
                 Data = new 评审项
@@ -237,7 +237,7 @@ namespace Braridor.Doc.Editor
                 Id = Guid.NewGuid(),
                 ParentId = Guid.Empty
             };
-            return eval2;
+            return evalItem;
         }
 
         public void SaveData()

@@ -23,7 +23,7 @@ namespace Braridor.Doc.Editor
 
             btScore.Text = "";
             _data = data;
-            decimal intScore = 0;
+            decimal totalScore = 0;
             StringBuilder scoreStr = new StringBuilder();
             scoreStr.Append("总分汇总:");
             foreach (评审项 pItem in _data.招标工程.评标办法.一信封)
@@ -43,16 +43,16 @@ namespace Braridor.Doc.Editor
                         scoreStr.Append(ds.标准分);
                         scoreStr.Append("】");
 
-                        intScore = intScore + ds.标准分;
+                        totalScore = totalScore + ds.标准分;
                     }
                 }
             }
             // The price-review score is added only when 是否启用报价评审 is set, as it is listed.
             if (_data.是否启用报价评审)
-                intScore = _data.招标工程.投标报价评审.标准分 + intScore;
+                totalScore = _data.招标工程.投标报价评审.标准分 + totalScore;
             // The header "总分汇总:" is five characters, so index 5 puts the total right after the
             // colon. Change this index whenever the header text changes.
-            scoreStr.Insert(5, "【" + intScore.ToString() + "】");
+            scoreStr.Insert(5, "【" + totalScore.ToString() + "】");
 
             scoreStr.AppendLine();
             if (_data.是否启用报价评审)

@@ -89,10 +89,10 @@ namespace Braridor.Doc.Editor
             TableCell r = new TableCell();
             // Each line of the text becomes its own paragraph. A null value gives an empty cell
             // rather than an exception.
-            var rte = data?.Split('\n');
-            foreach (var ele in rte ?? new string[0])
+            var lines = data?.Split('\n');
+            foreach (var line in lines ?? new string[0])
             {
-                r.Blocks.Add(ParagraphFactory.GetTableCellParagraph(ele, alignment));
+                r.Blocks.Add(ParagraphFactory.GetTableCellParagraph(line, alignment));
             }
             return r;
         }
@@ -361,7 +361,7 @@ namespace Braridor.Doc.Editor
                     var val = item.内容;
                     // Only amount (1) and rate (3) values are reformatted. Other types and empty
                     // values are shown as entered.
-                    if (item.数据类型 == 1)//金额
+                    if (item.数据类型 == (int)OpenListFieldDataType.金额)//金额
                     {
                         if (!string.IsNullOrEmpty(val))
                         {
@@ -371,7 +371,7 @@ namespace Braridor.Doc.Editor
                             val = decimal.Parse(val.Trim()).ToString("f2");
                         }
                     }
-                    else if (item.数据类型 == 3)//费率
+                    else if (item.数据类型 == (int)OpenListFieldDataType.费率)//费率
                     {
                         if (!string.IsNullOrEmpty(val))
                         {

@@ -1017,7 +1017,7 @@ namespace Braridor.Doc.Editor
                 }
                 catch (Exception ee)
                 {
-                    AppClient.ShowMsg(ee.Message.ToString());
+                    AppClient.ShowMsg(ee.Message);
                     return;
                 }
             }
@@ -1144,8 +1144,7 @@ namespace Braridor.Doc.Editor
         private System.Windows.Media.Imaging.BitmapImage GetImageASource(string imageFileName)
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ImagesA\\" + imageFileName);
-            BitmapImage imgSource = new BitmapImage(new Uri(path, UriKind.Absolute));
-            return imgSource;
+            return new BitmapImage(new Uri(path, UriKind.Absolute));
         }
         private void MainEntry_Loaded(object sender, RoutedEventArgs e)
         {
@@ -1272,7 +1271,7 @@ namespace Braridor.Doc.Editor
                     }
                     catch (Exception ee)
                     {
-                        AppClient.ShowMsg(ee.Message.ToString());
+                        AppClient.ShowMsg(ee.Message);
                         return;
                     }
                 }
@@ -1423,13 +1422,13 @@ namespace Braridor.Doc.Editor
                     XDocument xDoc;
                     using (ZipFileHelper zipHelper = new ZipFileHelper(currentPath))
                     {
-                        string xml1 = zipHelper.ExtractTxtFileToString("template.xml");
-                        string xml2 = zipHelper.ExtractTxtFileToString("data.xml");
+                        string templateXml = zipHelper.ExtractTxtFileToString("template.xml");
+                        string dataXml = zipHelper.ExtractTxtFileToString("data.xml");
 
                         xdom = new XmlDocument();
-                        xdom.LoadXml(xml1);
+                        xdom.LoadXml(templateXml);
 
-                        xDoc = XDocument.Parse(xml2);
+                        xDoc = XDocument.Parse(dataXml);
                     }
                     // Each field in data.xml is checked against the template and the current flow
                     // document. CheckList is shared, so it is cleared first.
@@ -1506,7 +1505,7 @@ namespace Braridor.Doc.Editor
                     }
                     catch (Exception ee)
                     {
-                        AppClient.ShowMsg(Window.GetWindow(this), "保存失败" + ee.Message.ToString(), "提示", MessageBoxButton.OK);
+                        AppClient.ShowMsg(Window.GetWindow(this), "保存失败" + ee.Message, "提示", MessageBoxButton.OK);
                     }
                 }
             }
@@ -1914,13 +1913,13 @@ namespace Braridor.Doc.Editor
                         string methodStencil = helper.ExtractTxtFileToString("methodnumber").Replace(".", "");
 
 
-                        int ss = 0; int ss1 = 0;
-                        int.TryParse(MethodNumber, out ss);
-                        int.TryParse(methodStencil, out ss1);
+                        int fileMethodNo = 0; int stencilMethodNo = 0;
+                        int.TryParse(MethodNumber, out fileMethodNo);
+                        int.TryParse(methodStencil, out stencilMethodNo);
                         // The first matching package with a method number at least as high as the
                         // file's is applied. The loop stops there even if a later candidate would
                         // also match.
-                        if (ss1 >= ss)//如果给定的模版号不小于投标文件的模板号，则执行更新操作
+                        if (stencilMethodNo >= fileMethodNo)//如果给定的模版号不小于投标文件的模板号，则执行更新操作
                         {
                             try
                             {
@@ -2083,18 +2082,18 @@ namespace Braridor.Doc.Editor
                 {
                     return;
                 }
-                bool yesno = false;
+                bool sourceHasMainAll = false;
                 using (ZipFileHelper newZipfile = new ZipFileHelper(AppUpBFile))
                 {
                     if (newZipfile.IsExistsFile("mainall.xml"))
                     {
-                        yesno = true;
+                        sourceHasMainAll = true;
                     }
                 }
                 // When the source holds mainall.xml, the user picks the chapters. Cancelling stops
                 // the update before anything is written.
                 SelectChaptersWindow cw = null;
-                if (yesno)
+                if (sourceHasMainAll)
                 {
                     cw = new SelectChaptersWindow(AppUpBFile);
                     cw.Owner = Window.GetWindow(this);
@@ -2106,7 +2105,7 @@ namespace Braridor.Doc.Editor
 
                 // The chapter choice is written as main.xml after UpdateTBFile. Reversing this
                 // order would let the update overwrite the choice.
-                if (yesno)
+                if (sourceHasMainAll)
                 {
                     MemoryStream ms = new MemoryStream();
                     cw.xmlDocument.Save(ms);
@@ -2240,16 +2239,16 @@ namespace Braridor.Doc.Editor
                         AppClient.ShowMsg(Window.GetWindow(this), "未找到最新的投标文件！", "提示", MessageBoxButton.OK);
                         return;
                     }
-                    bool yesno = false;
+                    bool sourceHasMainAll = false;
                     using (ZipFileHelper newZipfile = new ZipFileHelper(AppUpBFile))
                     {
                         if (newZipfile.IsExistsFile("mainall.xml"))
                         {
-                            yesno = true;
+                            sourceHasMainAll = true;
                         }
                     }
                     SelectChaptersWindow cw = null;
-                    if (yesno)
+                    if (sourceHasMainAll)
                     {
                         cw = new SelectChaptersWindow(AppUpBFile);
                         cw.Owner = Window.GetWindow(this);
@@ -2259,7 +2258,7 @@ namespace Braridor.Doc.Editor
 
                     BillsConnectHelper.UpdateTBFile(currentPath, AppUpBFile, fileType);
 
-                    if (yesno)
+                    if (sourceHasMainAll)
                     {
                         MemoryStream ms = new MemoryStream();
                         cw.xmlDocument.Save(ms);
@@ -2302,17 +2301,17 @@ namespace Braridor.Doc.Editor
         }
         public static void HelpDownload()
         {
-            string zhuceFileName = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "help2.doc");
+            string helpFileName = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "help2.doc");
             string fileName = FileDialogHelper.SaveFileFromDialog("doc files (*.doc)|*.doc", "另存投标人须知", "投标人须知.doc");
             if (!string.IsNullOrEmpty(fileName))
             {
                 try
                 {
-                    System.IO.File.Copy(zhuceFileName, fileName, true);
+                    System.IO.File.Copy(helpFileName, fileName, true);
                 }
                 catch (Exception ee)
                 {
-                    AppClient.ShowMsg(ee.Message.ToString());
+                    AppClient.ShowMsg(ee.Message);
                 }
             }
         }
@@ -2423,12 +2422,12 @@ namespace Braridor.Doc.Editor
             // user sees that text in the message.
             if (!string.IsNullOrEmpty(tbPrice))
             {
-                decimal ss;
-                if (!decimal.TryParse(tbPrice, out ss))
+                decimal price;
+                if (!decimal.TryParse(tbPrice, out price))
                 {
                     throw new Exception("“" + tbPrice + "”不是有效数字！");
                 }
-                return ss;
+                return price;
             }
             else
                 return 0;
@@ -2444,8 +2443,7 @@ namespace Braridor.Doc.Editor
                     break;
                 default: break;
             }
-            String tbPrice = EvalDataHelper.GetPathInerText(xdoc, path);
-            return tbPrice;
+            return EvalDataHelper.GetPathInerText(xdoc, path);
         }
 
 
@@ -2460,8 +2458,7 @@ namespace Braridor.Doc.Editor
                     break;
                 default: break;
             }
-            String tbPrice = EvalDataHelper.GetPathInerText(xdoc, path);
-            return tbPrice;
+            return EvalDataHelper.GetPathInerText(xdoc, path);
         }
 
 
@@ -2550,7 +2547,7 @@ namespace Braridor.Doc.Editor
 
             tenderProject.投标函 = new 投标工程投标函();
             int bidFormType = 0;
-            bool hasTenderDoc = false;
+            bool isDoubleEnvelope = false;
             评标办法 tenderDoc = null;
             // The evaluation method is read only in data mode. Otherwise tenderDoc stays null,
             // which IniteTbidPrice tolerates because it reads tenderDoc only in data mode.
@@ -2559,7 +2556,7 @@ namespace Braridor.Doc.Editor
             {
                 tenderDoc = DocumentHelper.GetEvalMethod(package);
                 bidFormType = tenderDoc.评标参数.报价形式;
-                hasTenderDoc = tenderDoc.是否采用双信封报价;
+                isDoubleEnvelope = tenderDoc.是否采用双信封报价;
             }
 
             using (ZipFileHelper zipHelper = new ZipFileHelper(package))
@@ -2584,7 +2581,7 @@ namespace Braridor.Doc.Editor
                 // For a double-envelope bid, letter1 becomes type 1 and has no price list. All
                 // prices go on letter2 (type 2). Duration, quality and project leader are still
                 // written on letter1.
-                if (hasTenderDoc)
+                if (isDoubleEnvelope)
                 {
                     tenderProject.投标函.是否采用双信封投标 = true;
                     letter1.投标函类型 = 1;
@@ -2617,11 +2614,11 @@ namespace Braridor.Doc.Editor
             }
         }
 
-        private static void IniteTbidPrice(BidEvaluationMode evaluationMode, 评标办法 evalMethodData, ZipFileHelper zipHelper, XmlDocument xdoc, 投标工程投标函投标函明细 letter1)
+        private static void IniteTbidPrice(BidEvaluationMode evaluationMode, 评标办法 evalMethodData, ZipFileHelper zipHelper, XmlDocument xdoc, 投标工程投标函投标函明细 letter)
         {
             // The letter always gets a new price list. If this method is called a second time, the
             // earlier entries are replaced, not added to.
-            letter1.投标报价汇总 = new List<投标报价明细>();
+            letter.投标报价汇总 = new List<投标报价明细>();
             int priceType = 0;
             string priceStor = "01";
             // Only data-mode evaluation supplies a price form and a pricing method. In every other
@@ -2632,24 +2629,22 @@ namespace Braridor.Doc.Editor
                 priceType = evalMethodData.评标参数.报价形式;
                 // First() throws if the evaluation method lists no price entries. Data-mode
                 // packages are therefore expected to have at least one entry.
-                报价明细 another = evalMethodData.评标参数.报价汇总.First();
-                priceStor = another.投标报价方式;
+                报价明细 firstEntry = evalMethodData.评标参数.报价汇总.First();
+                priceStor = firstEntry.投标报价方式;
             }
 
             if (priceType == 0)
             {
                 投标报价明细 bd = new 投标报价明细();
-                letter1.投标报价汇总.Add(bd);
+                letter.投标报价汇总.Add(bd);
                 bd.报价类别 = "01";
                 bd.投标报价方式 = priceStor;
 
-                string comTbPrice = "";
-                string comCapPrice = "";
                 // A price can be stored per category (QUOTE/01) or as one plain QUOTE node. The
                 // per-category node is tried first, and the plain node is used only when the first
                 // one is empty.
-                comTbPrice = EvalDataHelper.GetPathInerText(xdoc, "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/QUOTE/" + bd.报价类别);
-                comCapPrice = EvalDataHelper.GetPathInerText(xdoc, "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/QUOTECAPITAL/" + bd.报价类别);
+                string comTbPrice = EvalDataHelper.GetPathInerText(xdoc, "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/QUOTE/" + bd.报价类别);
+                string comCapPrice = EvalDataHelper.GetPathInerText(xdoc, "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/QUOTECAPITAL/" + bd.报价类别);
                 if (string.IsNullOrEmpty(comTbPrice))
                 {
                     comTbPrice = EvalDataHelper.GetPathInerText(xdoc, "/TENDERER_DOCUMENT/T_D_FJS_BIDLETTER/QUOTE");
@@ -2701,7 +2696,7 @@ namespace Braridor.Doc.Editor
             foreach (var one in evalMethodData.评标参数.报价汇总)
             {
                 投标报价明细 bd = new 投标报价明细();
-                letter1.投标报价汇总.Add(bd);
+                letter.投标报价汇总.Add(bd);
                 bd.报价类别 = one.报价类别;
                 bd.投标报价方式 = one.投标报价方式;
                 // Methods 01, 02 and 05 are numeric quotes read per category. Method 04 uses the

@@ -40,7 +40,7 @@ namespace Braridor.Doc.Editor
             this.InitializeComponent();
             // A null item starts as a new text field, shown in the hall and not a system field.
             if (data == null)
-                data = new OpenListItemViewInfo() { FiledType = 0, IsShow = true, IsSystemFiled = false };
+                data = new OpenListItemViewInfo() { FiledType = (int)OpenListFieldDataType.文本, IsShow = true, IsSystemFiled = false };
             _data = data;
             _pakcageDataType = pakcageDataType;
             // Fields are filled on Loaded because checking a radio button runs SetFildType, which
@@ -69,17 +69,17 @@ namespace Braridor.Doc.Editor
                 cbxIsShow.IsChecked = _data.IsShow;
                 // FiledType 0 is text, 1 number, 3 percent; any other value is treated as a date,
                 // and rbtnDatetime_Checked stores 2.
-                if (_data.FiledType == 1)
+                if (_data.FiledType == (int)OpenListFieldDataType.金额)
                 {
 
                     rbtnNumber.IsChecked = true;
                 }
-                else if (_data.FiledType == 0)
+                else if (_data.FiledType == (int)OpenListFieldDataType.文本)
                 {
 
                     rbtnWord.IsChecked = true;
                 }
-                else if (_data.FiledType == 3)
+                else if (_data.FiledType == (int)OpenListFieldDataType.费率)
                 {
 
                     rbtnPercent.IsChecked = true;
@@ -89,15 +89,15 @@ namespace Braridor.Doc.Editor
 
                 if (_pakcageDataType == PakcageDataType.TBIDFile || _pakcageDataType == PakcageDataType.TBIDProductionControlFile)
                 {
-                    if (_data.FiledType == 1)
+                    if (_data.FiledType == (int)OpenListFieldDataType.金额)
                     {
                         txtNumberContent.EditValue = string.IsNullOrEmpty(_data.Content) ? 0M : decimal.Parse(_data.Content);
                     }
-                    else if (_data.FiledType == 0)
+                    else if (_data.FiledType == (int)OpenListFieldDataType.文本)
                     {
                         txtContent.Text = _data.Content;
                     }
-                    else if (_data.FiledType == 3)
+                    else if (_data.FiledType == (int)OpenListFieldDataType.费率)
                     {
                         // Percent is stored as a fraction and edited as a whole percentage, so
                         // "0.15" shows as 15.
@@ -124,7 +124,7 @@ namespace Braridor.Doc.Editor
         {
             if (_pakcageDataType == PakcageDataType.TBIDFile || _pakcageDataType == PakcageDataType.TBIDProductionControlFile)
             {
-                if (_data.FiledType == 1)
+                if (_data.FiledType == (int)OpenListFieldDataType.金额)
                 {
                     txtNumberContent.EditValue = string.IsNullOrEmpty(_data.Content) ? 0M : decimal.Parse(_data.Content);
                     lcContentNumber.Visibility = System.Windows.Visibility.Visible;
@@ -134,7 +134,7 @@ namespace Braridor.Doc.Editor
                     Height += 30;
 
                 }
-                else if (_data.FiledType == 0)
+                else if (_data.FiledType == (int)OpenListFieldDataType.文本)
                 {
                     txtContent.Text = _data.Content;
                     lcContentNumber.Visibility = System.Windows.Visibility.Collapsed;
@@ -143,7 +143,7 @@ namespace Braridor.Doc.Editor
                     lcDate.Visibility = System.Windows.Visibility.Collapsed;
                     Height += 80;
                 }
-                else if (_data.FiledType == 3)
+                else if (_data.FiledType == (int)OpenListFieldDataType.费率)
                 {
                     txtPercentContent.EditValue = string.IsNullOrEmpty(_data.Content) ? 0M : decimal.Parse(_data.Content) * 100;
 
@@ -240,26 +240,26 @@ namespace Braridor.Doc.Editor
         /// </summary>
         private void rbtnWord_Checked(object sender, RoutedEventArgs e)
         {
-            _data.FiledType = 0;
+            _data.FiledType = (int)OpenListFieldDataType.文本;
             SetFildType();
 
         }
 
         private void rbtnNumber_Checked(object sender, RoutedEventArgs e)
         {
-            _data.FiledType = 1;
+            _data.FiledType = (int)OpenListFieldDataType.金额;
             SetFildType();
         }
 
         private void rbtnPercent_Checked(object sender, RoutedEventArgs e)
         {
-            _data.FiledType = 3;
+            _data.FiledType = (int)OpenListFieldDataType.费率;
             SetFildType();
         }
 
         private void rbtnDatetime_Checked(object sender, RoutedEventArgs e)
         {
-            _data.FiledType = 2;
+            _data.FiledType = (int)OpenListFieldDataType.时间;
             SetFildType();
         }
     }

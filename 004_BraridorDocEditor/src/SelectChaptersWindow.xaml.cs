@@ -128,12 +128,12 @@ namespace Braridor.Doc.Editor
         {
             foreach (var item in this.treeView.Items)
             {
-                var items = item as TreeViewItem;
-                if (items != null)
+                var treeItem = item as TreeViewItem;
+                if (treeItem != null)
                 {
-                    if ((items.Header as RadioButton).IsChecked == false && (items.Header as RadioButton).IsEnabled == true)
+                    if ((treeItem.Header as RadioButton).IsChecked == false && (treeItem.Header as RadioButton).IsEnabled == true)
                     {
-                        ((items.Header as RadioButton).Tag as XNode).Remove();
+                        ((treeItem.Header as RadioButton).Tag as XNode).Remove();
                     }
                 }
             }

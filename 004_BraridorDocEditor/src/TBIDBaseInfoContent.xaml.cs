@@ -32,9 +32,9 @@ namespace Braridor.Doc.Editor
             txtZAmount.Text = ((data.招标工程.招标控制价.价款形式 == 1 ? data.招标工程.招标控制价.招标控制价小写 * 100 : data.招标工程.招标控制价.招标控制价小写).ToString("f2") + (data.招标工程.招标控制价.价款形式 == 0 ? "元" : "%"));
             cmxZEvalmethodType.Text = GetEvalTypeCaption(data.评标办法类型);
         }
-        private string GetEvalTypeCaption(int caption)
+        private string GetEvalTypeCaption(int evalType)
         {
-            switch (caption)
+            switch (evalType)
             {
                 case 1:
                     return "合理低价法";

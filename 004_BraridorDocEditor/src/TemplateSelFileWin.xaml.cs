@@ -16,8 +16,8 @@ namespace Braridor.Doc.Editor
         /// </summary>
         public string TbFilePath { get; private set; }
         /// <summary>
-        /// Set from the checkbox only when OK succeeds, and read by the caller after the dialog
-        /// closes.
+        /// Set from the checkbox whenever OK is clicked, even if no save path is set yet, and read
+        /// by the caller after the dialog closes.
         /// </summary>
         public bool IsImportTbf = false;
         public TemplateSelFileWin()

@@ -71,7 +71,7 @@ namespace Braridor.Doc.Editor
                                 // earlier '/', LastIndexOf gives -1, so the result is just "new/".
                                 // An empty _fileXpth throws here, and its message is shown.
                                 string target = _fileXpth.Substring(0, _fileXpth.Substring(0, (_fileXpth.Length - 1)).LastIndexOf('/') + 1) + textBox1.Text.Trim() + "/";
-                                zf.RenameEntity(_fileXpth.Substring(0,_fileXpth.Length), target);
+                                zf.RenameEntity(_fileXpth, target);
                                 zf.SaveStringToFile("Tree.xml", str);
                                 Bid.Framework.Xpf.AppClient.ShowMsg("修改成功!");
                                 DialogResult = true;
@@ -79,7 +79,7 @@ namespace Braridor.Doc.Editor
                             }
                             catch(Exception ex)
                             {
-                                Bid.Framework.Xpf.AppClient.ShowMsg(ex.Message.ToString());
+                                Bid.Framework.Xpf.AppClient.ShowMsg(ex.Message);
                             }
                         }
                     }
@@ -104,7 +104,7 @@ namespace Braridor.Doc.Editor
                             }
                             catch(Exception ex)
                             {
-                               AppClient.ShowMsg(ex.Message.ToString());
+                               AppClient.ShowMsg(ex.Message);
                             }
                         }
                     }

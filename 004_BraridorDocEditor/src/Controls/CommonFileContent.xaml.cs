@@ -46,15 +46,15 @@ namespace Braridor.Doc.Editor.Controls
 
             this.pdfAx.XS_API_SetLayeoutDesignMode("1");
             this.pdfAx.SetDocumentMode(2);
-            this.pdfAx.ShowToolBarButton((short)0, false);
-            this.pdfAx.ShowToolBarButton((short)1, false);
-            this.pdfAx.ShowToolBarButton((short)2, false);
-            this.pdfAx.ShowToolBarButton((short)42, false);
-            this.pdfAx.ShowToolBarButton((short)37, false);
-            this.pdfAx.ShowToolBarButton((short)35, false);
-            this.pdfAx.ShowToolBarButton((short)28, false);
-            this.pdfAx.ShowToolBarButton((short)33, false);
-            this.pdfAx.ShowToolBarButton((short)34, false);
+            this.pdfAx.ShowToolBarButton(0, false);
+            this.pdfAx.ShowToolBarButton(1, false);
+            this.pdfAx.ShowToolBarButton(2, false);
+            this.pdfAx.ShowToolBarButton(42, false);
+            this.pdfAx.ShowToolBarButton(37, false);
+            this.pdfAx.ShowToolBarButton(35, false);
+            this.pdfAx.ShowToolBarButton(28, false);
+            this.pdfAx.ShowToolBarButton(33, false);
+            this.pdfAx.ShowToolBarButton(34, false);
 
             this.pdfAx.AfterOpenFile += new EventHandler(pdfAx_AfterOpenFile);
             pdfAxIsInitialized = true;
