@@ -1,11 +1,9 @@
-#pragma warning disable 1591
-
 namespace Braridor.Doc.Editor {
     
     /// <summary>
     /// LawDocumentWnd
     /// </summary>
-    public partial class LawDocumentWnd : Bid.Controls.Xpf.BidDXWindow, System.Windows.Markup.IComponentConnector {
+    public partial class LawDocumentWnd : Bid.Controls.Xpf.BidDXWindow {
         
         private string _currentFile = "";
 
@@ -49,7 +47,7 @@ namespace Braridor.Doc.Editor {
 
             if (select != null)
             {
-                string filename = select.文件路径.ToString(); ;
+                string filename = select.文件路径.ToString();
 
                 if (System.IO.File.Exists(filename))
                 {
@@ -63,18 +61,16 @@ namespace Braridor.Doc.Editor {
                         }
                         catch (System.Exception)
                         {
-                            Bid.Framework.Xpf.AppClient.ShowMsg(this, $"文件已损坏！");
+                            Bid.Framework.Xpf.AppClient.ShowMsg(this, "文件已损坏！");
                         }
                     }
                 }
                 else
                 {
-                    Bid.Framework.Xpf.AppClient.ShowMsg(this, $"文件丢失！找不到文件" + filename);
+                    Bid.Framework.Xpf.AppClient.ShowMsg(this, "文件丢失！找不到文件" + filename);
                 }
             }
 
         }
     }
 }
-
-#pragma warning restore 1591
