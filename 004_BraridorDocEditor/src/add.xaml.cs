@@ -9,21 +9,21 @@ namespace Braridor.Doc.Editor
 {
     public partial class Add : Window
     {
-        /// <summary>
-        /// Dialog for renaming or adding one folder node inside the package at paht. The type value
-        /// selects the mode, "update" or "add"; any other value leaves the title unchanged and the
-        /// OK button doing nothing.
-        /// </summary>
         private string _xpth = "";
         private string _type = "";
         private string _path = "";
         private string _name = "";
         private string _fileXpth = "";
-        public Add(string xpth, string type, string paht, string name, string fileXpth)
+        /// <summary>
+        /// Dialog for renaming or adding one folder node inside the package at path. The type value
+        /// selects the mode, "update" or "add"; any other value leaves the title unchanged and the
+        /// OK button doing nothing.
+        /// </summary>
+        public Add(string xpth, string type, string path, string name, string fileXpth)
         {
             this._xpth = xpth;
             this._type = type;
-            this._path = paht;
+            this._path = path;
             this._name = name;
             this._fileXpth = fileXpth;
             this.InitializeComponent();
